@@ -1,0 +1,17 @@
+using System;
+using System.Linq;
+using DAL.Recruitment.Entities;
+using SharedKernel.Global.Entities;
+
+namespace DAL.Recruitment.IRepositories
+{
+    public interface ICommonRepo : IDisposable
+    {
+        bool GetIsAzureWorked();
+        bool GetAddingJobOfferRequest();
+
+        IQueryable<DAL.Recruitment.Entities.Employee> GetEmployees();
+
+        SecurityGroup GetSecurityGroups(int securityGroupCode);
+    }
+}

@@ -1,0 +1,7 @@
+namespace DAL.Recruitment.IRepositories
+{
+    public interface IConfigParametersRepo
+    {
+        object GetConfigParameterValueByKey(string key);
+    }
+}
