@@ -3,7 +3,7 @@ using DAL.Recruitment.Entities;
 using DAL.Recruitment.IRepositories;
 using Microsoft.EntityFrameworkCore;
 using SharedKernel.Recruitment;
-using SST.ArchitectureBase.IRepositories;
+using DALTATO.ArchitectureBase.IRepositories;
 using System;
 using System.Collections.Generic;
 using System.Linq;

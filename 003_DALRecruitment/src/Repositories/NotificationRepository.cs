@@ -1,7 +1,7 @@
 using DAL.Recruitment.ApplicationContext;
 using DAL.Recruitment.Entities;
 using DAL.Recruitment.IRepositories;
-using SST.ArchitectureBase.IRepositories;
+using DALTATO.ArchitectureBase.IRepositories;
 using System;
 
 namespace DAL.Recruitment.Repositories

@@ -1,5 +1,5 @@
 using DAL.Recruitment.Entities;
-using SST.ArchitectureBase.IRepositories;
+using DALTATO.ArchitectureBase.IRepositories;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 using DAL.Recruitment.Entities;
-using SST.ArchitectureBase.IRepositories;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ArchitectureBase.IRepositories;
+using DALTATO.ExtensionMethods.Paging;
 using System;
 using System.Linq;
 

@@ -1,7 +1,7 @@
 using DAL.Recruitment.Entities;
 using DAL.Recruitment.Models;
-using SST.ArchitectureBase.IRepositories;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ArchitectureBase.IRepositories;
+using DALTATO.ExtensionMethods.Paging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

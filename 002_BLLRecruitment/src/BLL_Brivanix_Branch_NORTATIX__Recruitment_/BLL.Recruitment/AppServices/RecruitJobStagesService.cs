@@ -70,7 +70,7 @@ namespace BLL.Recruitment.AppServices
         {
             var filteredList = _mapper.Map<ForeignerJobStage>(lstInterviewStages.Where(x => !x.CantChange).FirstOrDefault());
             var mappedInterviewStages = _mapper.Map<List<ForeignerJobStage>>(lstInterviewStages);
-            _unitOfWork.RecruitJobStagesRepository.UpdateForeignerJobStages(mappedInterviewStages, filteredList, actionDate, SST.DateUtilities.DateTimeUtilities.ConvertDateToHijri(actionDate, 0) , actionBy);
+            _unitOfWork.RecruitJobStagesRepository.UpdateForeignerJobStages(mappedInterviewStages, filteredList, actionDate, DALTATO.DateUtilities.DateTimeUtilities.ConvertDateToHijri(actionDate, 0) , actionBy);
 
             return _unitOfWork.Commit();
 

@@ -5,9 +5,9 @@ using Models.Recruitment;
 using Models.Recruitment.Resource;
 using SharedKernel.Global;
 using SharedKernel.Recruitment;
-using SST.Exceptions;
-using SST.ExtensionMethods;
-using SST.ExtensionMethods.Paging;
+using DALTATO.Exceptions;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
 using System.Collections.Generic;
 using System.Linq;
 

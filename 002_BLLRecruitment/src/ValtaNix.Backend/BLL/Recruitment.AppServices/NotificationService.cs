@@ -1,8 +1,8 @@
 using BLL.Recruitment._IAppServices;
 using DAL.Recruitment;
-using SST.ArchitectureBase.IRepositories;
+using DALTATO.ArchitectureBase.IRepositories;
 using AutoMapper;
-using SST.ArchitectureBase.Dto;
+using DALTATO.ArchitectureBase.Dto;
 
 namespace BLL.Recruitment.AppServices
 {
