@@ -120,6 +120,7 @@ namespace DAL.Recruitment
         ApprovedByRecruiter = 3,
         RefucedByRecruiter = 4,
         RefucedByRequestTrack = 5,
+        Cancel = 6,
     }
 
     public enum SystemMenus

@@ -24,7 +24,7 @@ using SharedKernel.BLL;
 
 namespace BLL.Recruitment.AppServices
 {
-    public class InterviewResultService : CommonFunctionsService, IInterviewResultService, ILogData
+    public class InterviewResultService : CommonFunctionsService, IInterviewResultService, ICompanyDomainService, ILogData
     {
         private readonly IUnitOfWork _unitOfWork;
         public LogData LogData { get; set; }

@@ -13,6 +13,7 @@ namespace DAL.Recruitment.IRepositories
         List<ForeignerUser> GetAll();
         IQueryable<ForeignerUser> GetAllQueryable();
         ForeignerUser GetById(int id);
+        void Edit(ForeignerUser entity);
         List<ForeignerUser> GetByForeignerUserCodeList(List<int> lstForeignerUser);
         ForeignerUser GetForeignerById(int id);
         List<ForeignerUser> GetForeignerUserAndDetailsById(int id);

@@ -39,12 +39,12 @@ namespace DAL.Recruitment.Repositories
 
 		public bool GetIsAzureWorked()
 		{
-			return Convert.ToBoolean(_context.GetSqlQueryScalar("SELECT TOP (1) [ConfigValue] FROM [dbo].[ConfigParameter] WHERE [ConfigKey]=N'AzureWorked'"));
+			return Convert.ToBoolean(_context.GetSqlQueryScalar("SELECT ConfigValue FROM ConfigParameter WHERE ConfigKey='AzureWorked'"));
 		}
 
 		public bool GetAddingJobOfferRequest()
 		{
-			return Convert.ToBoolean(_context.GetSqlQueryScalar("SELECT TOP (1) [ConfigValue] FROM [dbo].[ConfigParameter] WHERE [ConfigKey]=N'AddingJobOfferRequest'"));
+			return Convert.ToBoolean(_context.GetSqlQueryScalar("SELECT ConfigValue FROM ConfigParameter WHERE ConfigKey='AddingJobOfferRequest'"));
 		}
 
 		public IQueryable<Employee> GetEmployees()

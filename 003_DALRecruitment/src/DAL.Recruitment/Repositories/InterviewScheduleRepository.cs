@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace DAL.Recruitment.Repositories
 {
-    internal class InterviewScheduleRepository : IInterviewScheduleRepository
+    internal partial class InterviewScheduleRepository : IInterviewScheduleRepository
     {
         private RecruitmentContext _context;
 

@@ -27,7 +27,7 @@ using BLL.Recruitment._IAppServices;
 
 namespace BLL.Recruitment.AppServices
 {
-    public class CandidateInvitationService : CommonFunctionsService, ICandidateInvitationService, ILogData
+    public partial class CandidateInvitationService : CommonFunctionsService, ICandidateInvitationService, ILogData
     {
         private readonly IUnitOfWork _unitOfWork;
 

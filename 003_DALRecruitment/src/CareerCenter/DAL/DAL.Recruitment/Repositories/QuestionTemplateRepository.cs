@@ -11,7 +11,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace DAL.Recruitment.Repositories
 {
-    public class QuestionTemplateRepository : IQuestionTemplateRepository<QuestionTemplate>
+    public partial class QuestionTemplateRepository : IQuestionTemplateRepository<QuestionTemplate>
     {
         private RecruitmentContext _context;
         public QuestionTemplateRepository(RecruitmentContext context)

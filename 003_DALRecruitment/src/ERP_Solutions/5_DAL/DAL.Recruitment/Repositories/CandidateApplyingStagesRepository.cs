@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace DAL.Recruitment.Repositories
 {
-    class CandidateApplyingStagesRepository : ICandidateApplyingStagesRepository, IDisposable
+    partial class CandidateApplyingStagesRepository : ICandidateApplyingStagesRepository, IDisposable
     {
         private RecruitmentContext _context;
 

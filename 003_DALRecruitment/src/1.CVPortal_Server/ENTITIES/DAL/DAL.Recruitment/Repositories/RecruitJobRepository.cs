@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace DAL.Recruitment.Repositories
 {
-    public class RecruitJobRepository : IRecruitJobRepository<RecruitJob>
+    public partial class RecruitJobRepository : IRecruitJobRepository<RecruitJob>
     {
         private RecruitmentContext _context;
         public RecruitJobRepository(RecruitmentContext context)

@@ -1,0 +1,41 @@
+using System;
+using System.Linq;
+using BLL.Recruitment;
+using DAL.Recruitment;
+using DAL.Recruitment.ApplicationContext;
+using DALTATO.Integration;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using SharedKernel.Recruitment;
+
+var builder = WebApplication.CreateBuilder(args);
+var config = builder.Configuration;
+ConnectionManager.RecruitmentConnectionString = config.GetConnectionString("Recruitment");
+ConnectionManager.BranchConnectionString = config.GetConnectionString("Branch");
+ConnectionManager.BranchLogConnectionString = config.GetConnectionString("BranchLog");
+ConnectionManager.ErpClientConnectionString = config.GetConnectionString("ErpClient");
+config.GetSection("AppConfiguration").Bind(new AppConfigurationBinder());
+
+builder.Services.AddDbContext<RecruitmentContext>(o => o.UseNpgsql(ConnectionManager.RecruitmentConnectionString).UseLowerCaseNamingConvention());
+builder.Services.AddScoped<IUnitOfWork, UnitOfWork>();
+foreach (var type in typeof(RecruitmentProfile).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract))
+    foreach (var service in type.GetInterfaces().Where(i => i.Namespace == "BLL.Recruitment._IAppServices" && i.Name.EndsWith("Service") || i.Name.EndsWith("Services")))
+        builder.Services.AddScoped(service, type);
+builder.Services.AddAutoMapper(c => c.AddProfile<RecruitmentProfile>());
+builder.Services.AddSingleton<IIntegrationManagerForCore, IntegrationManagerForCore>();
+builder.Services.AddControllers();
+
+var app = builder.Build();
+using (var scope = app.Services.CreateScope())
+    ReferenceData.Ensure(scope.ServiceProvider.GetRequiredService<RecruitmentContext>());
+app.Use((context, next) =>
+{
+    HeaderDataProperties.CurrentLanguage = context.Request.Headers["Language"] == "1" ? Languages.Arabic : Languages.English;
+    return next();
+});
+app.MapControllers();
+app.Run();
+
+public partial class Program { }

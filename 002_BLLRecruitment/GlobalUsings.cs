@@ -1,0 +1,1 @@
+global using ApplicationContext = DAL.Recruitment.ApplicationContext;

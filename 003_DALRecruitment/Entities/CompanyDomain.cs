@@ -1,0 +1,14 @@
+using System.ComponentModel.DataAnnotations;
+using SharedKernel.Global.Entities;
+
+namespace DAL.Recruitment.Entities
+{
+    public class CompanyDomain : IAudit
+    {
+        [Key]
+        public int CompanyDomainCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+        public Audit Audit { get; set; }
+    }
+}

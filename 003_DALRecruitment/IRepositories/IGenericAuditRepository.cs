@@ -1,0 +1,8 @@
+using SharedKernel.Global.Entities;
+
+namespace DAL.Recruitment.IRepositories
+{
+    public interface IGenericAuditRepository<T> : IGenericRepository<T> where T : class, IAudit
+    {
+    }
+}

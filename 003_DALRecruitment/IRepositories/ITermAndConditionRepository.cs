@@ -1,0 +1,12 @@
+using DALTATO.ArchitectureBase.IRepositories;
+using System;
+
+namespace DAL.Recruitment.IRepositories
+{
+    public interface ITermAndConditionRepository<TermAndCondition> : IDisposable, IDomainRepository<TermAndCondition>
+    {
+        TermAndCondition GetAllQueryab();
+        void Edit(TermAndCondition entity);
+        void SetAllApproveTermsAndConditionsToFalse();
+    }
+}
