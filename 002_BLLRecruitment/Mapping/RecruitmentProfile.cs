@@ -24,7 +24,12 @@ namespace BLL.Recruitment
             CreateMap<ReasonsRejectHiring, ReasonsRejectHiringDto>().ReverseMap();
             CreateMap<RecEndorsement, EndorsementDto>().ReverseMap();
             CreateMap<RecruitRequiredFiles, RecruitRequiredFilesDto>().ReverseMap();
-            CreateMap<TermAndCondition, TermAndConditionDto>().ReverseMap();
+            CreateMap<TermAndConditionDto, TermAndCondition>()
+                .ForMember(d => d.CreatedBy, o => o.MapFrom(s => s.Audit.CreatedBy))
+                .ForMember(d => d.CreationDate, o => o.MapFrom(s => s.Audit.CreationDate))
+                .ForMember(d => d.ModifiedBy, o => o.MapFrom(s => s.Audit.ModifiedBy))
+                .ForMember(d => d.ModificationDate, o => o.MapFrom(s => s.Audit.ModificationDate))
+                .ReverseMap();
             CreateMap<JobOfferParameterGroup, JobOfferParameterGroupDto>().ReverseMap();
             CreateMap<JobOfferParameter, JobOfferParameterDto>().ReverseMap();
             CreateMap<ParameterType, ParameterTypeDto>();

@@ -106,7 +106,10 @@ namespace DAL.Recruitment.ApplicationContext
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             foreach (var type in modelBuilder.Model.GetEntityTypes().Select(p => p.ClrType).Where(p => typeof(IAudit).IsAssignableFrom(p)).ToList())
+            {
                 modelBuilder.Entity(type).OwnsOne(typeof(Audit), nameof(IAudit.Audit));
+                modelBuilder.Entity(type).Navigation(nameof(IAudit.Audit)).IsRequired();
+            }
             modelBuilder.Entity<SecUserGeneralType>().HasKey(p => new { p.SecurityUserCode, p.GeneralTypeCode });
             modelBuilder.Entity<ApplyForJob>().HasOne(p => p.RecruitJobNavigation).WithMany(p => p.ApplyForJobs).HasForeignKey(p => p.RecruitJobCode).OnDelete(DeleteBehavior.Restrict);
             modelBuilder.Entity<ApplyForJob>().HasOne(p => p.ForeignerUserNavigation).WithMany().HasForeignKey(p => p.ForeignerUserCode).OnDelete(DeleteBehavior.Restrict);
