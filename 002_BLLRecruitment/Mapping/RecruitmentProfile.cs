@@ -33,7 +33,8 @@ namespace BLL.Recruitment
             CreateMap<JobOfferParameterGroup, JobOfferParameterGroupDto>().ReverseMap();
             CreateMap<JobOfferParameter, JobOfferParameterDto>().ReverseMap();
             CreateMap<ParameterType, ParameterTypeDto>();
-            CreateMap<EvaluationParameter, EvaluationParameterDto>().ReverseMap();
+            CreateMap<EvaluationParameter, EvaluationParameterDto>().ForMember(d => d.EvaluationParameterChoice, o => o.MapFrom(s => s.EvaluationParameterChoices)).ReverseMap().ForMember(d => d.EvaluationParameterChoices, o => o.Ignore());
+            CreateMap<EvaluationParameterChoice, EvaluationParameterChoiceDto>();
             CreateMap<PersonalInterviewStages, PersonalInterviewStagesDto>().ReverseMap();
 
             CreateMap<QuestionType, QuestionTypeListDto>();

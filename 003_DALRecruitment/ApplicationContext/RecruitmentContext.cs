@@ -153,6 +153,7 @@ namespace DAL.Recruitment.ApplicationContext
             modelBuilder.Entity<WorkSite>().HasOne(p => p.CountryNavigation).WithMany().HasForeignKey(p => p.CountryCode).OnDelete(DeleteBehavior.Restrict);
             modelBuilder.Entity<WorkSite>().HasOne(p => p.CityNavigation).WithMany().HasForeignKey(p => p.CityCode).OnDelete(DeleteBehavior.Restrict);
             modelBuilder.Entity<EvaluationParameter>().HasMany(p => p.EvaluationParameterChoices).WithOne().HasForeignKey(p => p.EvaluationParameterCode);
+            modelBuilder.Entity<EvaluationParameter>().Navigation(p => p.EvaluationParameterChoices).AutoInclude();
             modelBuilder.Entity<HirinigDetails>().HasMany(p => p.HirinigRequiredFiles).WithOne().HasForeignKey(p => p.HirinigDetailCode);
             modelBuilder.Entity<JobApplyingStageDetail>().HasMany(p => p.JobApplyingStageEvaluations).WithOne().HasForeignKey(p => p.JobApplyingStageDetailCode);
             modelBuilder.Entity<JobApplyingStages>().HasMany(p => p.JobApplyingStageDetails).WithOne().HasForeignKey(p => p.JobApplyingStageCode);

@@ -84,7 +84,7 @@ namespace BLL.Recruitment.AppServices
                         Description = choice.Description,
                         IsTrue = choice.IsTrue
                     };
-                    _unitOfWork.EvaluationParameterChoiceRepository.Add(evalParameterChoice);
+                    item.EvaluationParameterChoices.Add(evalParameterChoice);
                 }
             }
             else
