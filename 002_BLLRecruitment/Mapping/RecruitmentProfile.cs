@@ -50,7 +50,12 @@ namespace BLL.Recruitment
             CreateMap<NumRangeQuestionTemplateDto, NumRangeAnswer>();
             CreateMap<DateRangeQuestionTemplateDto, DateRangeAnswer>();
 
-            CreateMap<RecruitJobQuestion, RecruitJobQuestionDto>().ReverseMap();
+            CreateMap<RecruitJobQuestion, RecruitJobQuestionDto>()
+                .ForMember(d => d.QuestionTypeCode, o => o.MapFrom(s => s.QuestionTemplateNavigation.QuestionTypeCode))
+                .ForMember(d => d.QuestionDescription, o => o.MapFrom(s => s.QuestionTemplateNavigation.QuestionDescription))
+                .ForMember(d => d.QuestionDescription_Arabic, o => o.MapFrom(s => s.QuestionTemplateNavigation.QuestionDescription_Arabic))
+                .ForMember(d => d.QuestionTypeName, o => o.MapFrom(s => HeaderDataProperties.CurrentLanguage == Languages.Arabic ? s.QuestionTemplateNavigation.QuestionTypeNavigation.Arabic_Name : s.QuestionTemplateNavigation.QuestionTypeNavigation.Name));
+            CreateMap<RecruitJobQuestionDto, RecruitJobQuestion>();
             CreateMap<RecruitClosedAnswer, RecruitClosedAnswerDto>().ReverseMap();
             CreateMap<RecruitNumRangeAnswer, RecruitNumRangeAnswerDto>().ReverseMap();
             CreateMap<RecruitDateRangeAnswer, RecruitDateRangeAnswerDto>().ReverseMap();

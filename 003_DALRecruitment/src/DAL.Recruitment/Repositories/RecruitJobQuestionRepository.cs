@@ -59,6 +59,7 @@ namespace DAL.Recruitment.Repositories
         public IEnumerable<RecruitJobQuestion> GetAll(int? questionTypeCode, int recruitJobCode)
         {
             return _context.RecruitJobQuestions
+                    .Include(p => p.QuestionTemplateNavigation.QuestionTypeNavigation)
                     .Where(p => questionTypeCode == null || p.QuestionTemplateNavigation.QuestionTypeCode == questionTypeCode)
                     .Where(p => p.RecruitJobCode == recruitJobCode)
                     .ToList();

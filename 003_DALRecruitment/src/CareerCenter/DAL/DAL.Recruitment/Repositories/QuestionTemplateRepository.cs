@@ -49,7 +49,7 @@ namespace DAL.Recruitment.Repositories
             var isRecruitJobQuestion = _context.RecruitJobQuestions.Any(p => p.QuestionTemplateCode == entity.QuestionTemplateCode);
 
 
-            var old = _context.Rec_QuestionTemplates.FirstOrDefault(x => x.QuestionTemplateCode == entity.QuestionTemplateCode);
+            var old = _context.Rec_QuestionTemplates.Include(x => x.QuestionTemplatePositions).FirstOrDefault(x => x.QuestionTemplateCode == entity.QuestionTemplateCode);
             entity.Audit.CreationDate = old.Audit.CreationDate;
             entity.Audit.CreatedBy = old.Audit.CreatedBy;
             if (isRecruitJobQuestion)
@@ -86,7 +86,8 @@ namespace DAL.Recruitment.Repositories
         }
         public QuestionTemplate GetById(int id)
         {
-            return _context.Rec_QuestionTemplates.FirstOrDefault(x => x.QuestionTemplateCode == id);
+            return _context.Rec_QuestionTemplates.Include(x => x.QuestionTemplatePositions).Include(x => x.ClosedAnswers).Include(x => x.NumRangeAnswers)
+                .Include(x => x.DateRangeAnswers).Include(x => x.MultiChoiceAnswers).Include(x => x.RecruitJobQuestions).FirstOrDefault(x => x.QuestionTemplateCode == id);
         }
         public void Remove(int id)
         {
@@ -144,7 +145,7 @@ namespace DAL.Recruitment.Repositories
         }
         public void EditClosedQuestion(QuestionTemplate entity, ClosedAnswer entityClosedAnswer)
         {
-            var old = _context.Rec_QuestionTemplates.SingleOrDefault(p => p.QuestionTemplateCode == entity.QuestionTemplateCode);
+            var old = _context.Rec_QuestionTemplates.Include(p => p.QuestionTemplatePositions).SingleOrDefault(p => p.QuestionTemplateCode == entity.QuestionTemplateCode);
             entity.Audit.CreationDate = old.Audit.CreationDate;
             entity.Audit.CreatedBy = old.Audit.CreatedBy;
             _context.Entry(old).CurrentValues.SetValues(entity);
@@ -156,11 +157,11 @@ namespace DAL.Recruitment.Repositories
         }
         public IQueryable<QuestionTemplate> GetNumRangeQuestion(int id)
         {
-            return _context.Rec_QuestionTemplates.Where(p => p.QuestionTemplateCode == id).AsQueryable();
+            return _context.Rec_QuestionTemplates.Include(p => p.NumRangeAnswers).Include(p => p.QuestionTemplatePositions).Include(p => p.RecruitJobQuestions).Where(p => p.QuestionTemplateCode == id).AsQueryable();
         }
         public void EditNumRangeQuestion(QuestionTemplate questionTemplateEntity, NumRangeAnswer numRangeAnswerEntity)
         {
-            var old = _context.Rec_QuestionTemplates.SingleOrDefault(p => p.QuestionTemplateCode == questionTemplateEntity.QuestionTemplateCode);
+            var old = _context.Rec_QuestionTemplates.Include(p => p.QuestionTemplatePositions).SingleOrDefault(p => p.QuestionTemplateCode == questionTemplateEntity.QuestionTemplateCode);
 
             questionTemplateEntity.Audit.CreationDate = old.Audit.CreationDate;
             questionTemplateEntity.Audit.CreatedBy = old.Audit.CreatedBy;
@@ -182,7 +183,7 @@ namespace DAL.Recruitment.Repositories
         }
         public void EditDateRangeQuestion(QuestionTemplate questionTemplateEntity, DateRangeAnswer dateRangeAnswerEntity)
         {
-            var old = _context.Rec_QuestionTemplates.SingleOrDefault(p => p.QuestionTemplateCode == questionTemplateEntity.QuestionTemplateCode);
+            var old = _context.Rec_QuestionTemplates.Include(p => p.QuestionTemplatePositions).SingleOrDefault(p => p.QuestionTemplateCode == questionTemplateEntity.QuestionTemplateCode);
 
             questionTemplateEntity.Audit.CreationDate = old.Audit.CreationDate;
             questionTemplateEntity.Audit.CreatedBy = old.Audit.CreatedBy;
@@ -204,7 +205,7 @@ namespace DAL.Recruitment.Repositories
         }
         public void EditMultiChoiceQuestion(QuestionTemplate questionTemplateEntity, List<MultiChoiceAnswer> multiChoiceAnswerEntity)
         {
-            var old = _context.Rec_QuestionTemplates.SingleOrDefault(p => p.QuestionTemplateCode == questionTemplateEntity.QuestionTemplateCode);
+            var old = _context.Rec_QuestionTemplates.Include(p => p.QuestionTemplatePositions).Include(p => p.MultiChoiceAnswers).SingleOrDefault(p => p.QuestionTemplateCode == questionTemplateEntity.QuestionTemplateCode);
 
             questionTemplateEntity.Audit.CreationDate = old.Audit.CreationDate;
             questionTemplateEntity.Audit.CreatedBy = old.Audit.CreatedBy;
