@@ -31,7 +31,8 @@ namespace Models.Recruitment
         public DateTime? CreationDate { get; set; }
         public int? ModifiedBy { get; set; }
         public DateTime? ModificationDate { get; set; }
-        public CreateModifyDto Audit { get; set; }
+        private CreateModifyDto _audit;
+        public CreateModifyDto Audit { get => _audit; set { _audit = value; CreatedBy = value?.CreatedBy ?? CreatedBy; CreationDate = value?.CreationDate ?? CreationDate; ModifiedBy = value?.ModifiedBy ?? ModifiedBy; ModificationDate = value?.ModificationDate ?? ModificationDate; } }
         public List<RecruitJobStagesDto> RecruitJobStages { get; set; } = new List<RecruitJobStagesDto>();
         public List<RecruitJobOfferParameterDto> RecruitJobOfferParameters { get; set; } = new List<RecruitJobOfferParameterDto>();
         public List<RecruitJobCountryDto> RecruitJobCountries { get; set; } = new List<RecruitJobCountryDto>();

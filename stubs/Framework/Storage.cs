@@ -51,6 +51,8 @@ namespace SharedKernel.BLL
 
         public void DeleteFile(string folder, string subFolder, string fileName)
         {
+            if (string.IsNullOrEmpty(fileName))
+                return;
             var path = StorageSettings.Resolve(folder, subFolder, Path.GetFileName(fileName));
             if (File.Exists(path))
                 File.Delete(path);

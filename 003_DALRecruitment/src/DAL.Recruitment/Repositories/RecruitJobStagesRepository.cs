@@ -62,7 +62,7 @@ namespace DAL.Recruitment.Repositories
 
         public List<ForeignerJobStage> GetForeignerJobStagesSearch(int recruitJobCode, int foreignerUserCode)
         {
-            return _context.ForeignerJobStages.Where(p => p.RecruitJobCode == recruitJobCode).Where(p => p.ForeignerUserCode == foreignerUserCode).ToList();
+            return _context.ForeignerJobStages.Include(p => p.PersonalInterviewStageNavigation).Where(p => p.RecruitJobCode == recruitJobCode).Where(p => p.ForeignerUserCode == foreignerUserCode).ToList();
         }
 
         public void UpdateForeignerJobStages(List<ForeignerJobStage> lstInterviewStages, ForeignerJobStage currInterviewStage, DateTime currentDate, string currentDateHijri, int userCode)
@@ -177,7 +177,7 @@ namespace DAL.Recruitment.Repositories
 
         public IList<RecruitJobStages> GetRecruitJobStagesByJobCode(int id)
         {
-            return _context.RecruitJobStagess.Where(x => x.RecruitJobCode == id)
+            return _context.RecruitJobStagess.Include(x => x.PersonalInterviewStagesNavigation).Where(x => x.RecruitJobCode == id)
                  .ToList();
         }
 

@@ -48,6 +48,7 @@ namespace BLL.Recruitment.AppServices
                 .WhereIf(securityUserSearchDto.IsQuickSearch == false && securityUserSearchDto.SrchIsActive != null, p => p.IsActive == (securityUserSearchDto.SrchIsActive == 0 ? false : true))
 
                 .WhereIf(securityUserSearchDto.IsQuickSearch == true && !string.IsNullOrEmpty(securityUserSearchDto.SrchQuickSearch), p => p.UserName.Contains(securityUserSearchDto.SrchQuickSearch) || p.Name.Contains(securityUserSearchDto.SrchQuickSearch) || p.Arabic_Name.Contains(securityUserSearchDto.SrchQuickSearch))
+                .ToList().AsQueryable()
                 .Select(s => new ResponsibleForEvaluationStagesDto
                 {
                     SecurityUserCode = s.SecurityUserCode,
