@@ -443,6 +443,7 @@ namespace BLL.Recruitment.AppServices
             {
                 connectionString.SendMailWithEmbeddedImages(toMailingList, null, null, null, emailTemplate.Subject, emailBody, fileUrl);
             }
+            _unitOfWork.Commit();
         }
     }
 }

@@ -40,7 +40,7 @@ namespace DAL.Recruitment.Repositories
 
         public void Edit(ForeignerUser entity)
         {
-            throw new NotImplementedException();
+            _context.ForeignerUsers.Update(entity);
         }
        
         public void Remove(ForeignerUser entity)

@@ -66,12 +66,12 @@ namespace DAL.Recruitment.Repositories
 
         public void Edit(int id, RecruitEmployee entity)
         {
-            throw new NotSupportedException();
+            _context.RecruitEmployees.Update(entity);
         }
 
         public void Remove(int id)
         {
-            throw new NotSupportedException();
+            _context.RecruitEmployees.Remove(_context.RecruitEmployees.Find(id));
         }
 
         public void Remove(RecruitEmployee entity)
@@ -86,7 +86,7 @@ namespace DAL.Recruitment.Repositories
 
         public void Add(RecruitEmployee entity)
         {
-            throw new NotSupportedException();
+            _context.RecruitEmployees.Add(entity);
         }
     }
 }
