@@ -99,7 +99,7 @@ namespace BLL.Recruitment.AppServices
                     .WhereIf(search.SrchForeignerUserCode !=null, p=>p.ForeignerUserCode== search.SrchForeignerUserCode)
                     .WhereIf(search.SrchAnswerGradeFrom!=null && search.SrchAnswerGradeTo != null, p => p.TotalGrade >= search.SrchAnswerGradeFrom && p.TotalGrade <= search.SrchAnswerGradeTo)
                     .WhereIf(search.SrchFromDate != null, p => p.SubmissionDate.Value.Date >= search.SrchFromDate.Value.Date)
-                    .WhereIf(search.SrchToDate != null, p => p.SubmissionDate.GetValueOrDefault().Date <= search.SrchToDate.Value.Date);
+                    .WhereIf(search.SrchToDate != null, p => (p.SubmissionDate ?? DateTime.MinValue).Date <= search.SrchToDate.Value.Date);
                 
                 lstEntities = lstEntities.AsQueryable();        
             }
