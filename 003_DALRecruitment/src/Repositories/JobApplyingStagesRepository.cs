@@ -42,6 +42,8 @@ namespace DAL.Recruitment.Repositories
         {
             return _context.JobApplyingStages.Include(p => p.RecruitJobNavigation.RecruitJobStages)
                 .Include(p => p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation)
+                .Include(p => p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation)
+                .Include(p => p.RecruitJobNavigation.PositionNavigation)
                 .Include(p => p.PersonalInterviewStagesNavigation)
                 .Include(p => p.RecruitJobNavigation)
                 .Include(p => p.ForeignerUserNavigation.RecruitEmployees)

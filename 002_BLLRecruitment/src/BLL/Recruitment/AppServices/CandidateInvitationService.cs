@@ -207,7 +207,7 @@ namespace BLL.Recruitment.AppServices
         {
             #region Send FengerUser Via Email
             List<int> lstToUser = new List<int>() { model.ForeignerUserCode };
-            List<MailAddress> mailingList = GetToUserMailingList(lstToUser);
+            List<MailAddress> mailingList = GetToForeignerMailingList(lstToUser);
             if (mailingList != null && mailingList.Any())
             {
                 List<MailAddress> lstCC = new List<MailAddress>();
@@ -447,7 +447,7 @@ namespace BLL.Recruitment.AppServices
 
             List<int> lstToUser = new List<int>() { model.ForeignerUserCode };
 
-            List<MailAddress> mailingList = GetToUserMailingList(lstToUser);
+            List<MailAddress> mailingList = GetToForeignerMailingList(lstToUser);
             if (mailingList != null && mailingList.Any())
             {
 

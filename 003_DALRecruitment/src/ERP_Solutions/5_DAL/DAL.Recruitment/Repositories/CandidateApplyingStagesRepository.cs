@@ -38,7 +38,7 @@ namespace DAL.Recruitment.Repositories
         }
         public JobApplyingStageDetail GetJobApplyingStageById(int jobApplyingStageCode)
         {
-            return _context.JobApplyingStageDetails.OrderByDescending(p=>p.JobApplyingStageDetailCode).FirstOrDefault(p => p.JobApplyingStageCode == jobApplyingStageCode);
+            return _context.JobApplyingStageDetails.Include(p => p.JobApplyingStageEvaluations).OrderByDescending(p=>p.JobApplyingStageDetailCode).FirstOrDefault(p => p.JobApplyingStageCode == jobApplyingStageCode);
         }
         public List<JobApplyingStageFiles> GetJobApplyingStageFiles(int jobApplyingStageCode)
         {
@@ -46,7 +46,7 @@ namespace DAL.Recruitment.Repositories
         }
         public List<JobApplyingStageDetail> GetJobApplyingStageLst(int jobApplyingStageCode)
         {
-            return _context.JobApplyingStageDetails.Where(p => p.JobApplyingStageCode == jobApplyingStageCode).ToList();
+            return _context.JobApplyingStageDetails.Include(p => p.JobApplyingStageEvaluations).Where(p => p.JobApplyingStageCode == jobApplyingStageCode).ToList();
         }
         public void SaveInterviewResult(JobApplyingStageDetail interviewResult, List<JobApplyingStageFiles> jobApplyingStageFiles)
         {
