@@ -502,7 +502,7 @@ namespace BLL.Recruitment.AppServices
                 HaveOffers = p.HaveOffers,
                 IsHired = p.IsHired,
                 PassedStages = p.PassedStages ?? 0,
-                HaveQuestions = _unitOfWork.RecruitJobQuestionRepository.IsRecruitJobHaveQuestions(p.RecruitJobCode),
+                HaveQuestions = p.RecruitJobNavigation.RecruitJobQuestions.Any(),
                 PersonalInterviewStageName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.PersonalInterviewStagesNavigation.Arabic_Name : p.PersonalInterviewStagesNavigation.Name,
                 CandidateName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.ForeignerUserNavigation.Arabic_Name : p.ForeignerUserNavigation.Name,
                 PositionCode = p.RecruitJobNavigation.PositionNavigation.PositionCode,
