@@ -3,7 +3,7 @@ using Models.Recruitment;
 
 namespace BLL.Recruitment._IAppServices
 {
-    public interface IInterviewResultService
+    public interface IInterviewResultService : ILogData
     {
         PagingResult<CandidateApplyingStagesDto> GetCandidatesForInterviewResult(CandidateApplyingStagesSearch search);
         JobApplyingStageDetailDto GetJobApplyingStageById(int jobApplyingStageCode);

@@ -35,7 +35,7 @@ namespace Recruitment.Tests
         }
 
         // A recruit job with two invitation stages, one candidate who applied and is at stage 1, awaiting the invitation.
-        private async Task<Scenario> NewScenario()
+        private async Task<Scenario> NewScenario(bool secondNeedsInvitation = true)
         {
             var s = new Scenario { Key = Guid.NewGuid().ToString("N").Substring(0, 8) };
             var country = _api.Insert(new Country { Name = "Country " + s.Key })[0];
@@ -53,7 +53,7 @@ namespace Recruitment.Tests
             foreach (var n in new[] { 1, 2 })
                 stages.Add((await _client.PostAsJsonAsync("api/JobApplySteps", new
                 {
-                    name = $"Stage{n} {s.Key}", arabic_Name = $"مرحلة{n} {s.Key}", subject = $"Invitation {n}", needInvatition = true,
+                    name = $"Stage{n} {s.Key}", arabic_Name = $"مرحلة{n} {s.Key}", subject = $"Invitation {n}", needInvatition = n == 1 || secondNeedsInvitation,
                     body = "Dear @Model.CandidateName, stage @Model.StageNumber of @Model.StageCount on @Model.InvitationDate @Model.FromTime. @Model.Notes"
                 }).Read<PersonalInterviewStagesDto>()).PersonalInterviewStageCode.Value);
             (s.Stage1, s.Stage2) = (stages[0], stages[1]);
@@ -201,6 +201,19 @@ namespace Recruitment.Tests
             await SaveResult(s, next.JobApplyingStageCode, "2", 2);
             Assert.Equal((byte)2, _api.Query(c => c.ApplyForJobs.Find(s.Apply)).PassedStages);
             Assert.Equal(RecruitmentCommonRes.NotExistdata, await _client.PostAsync("api/InterviewResult/GetJobApplyingStageById?jobApplyingStageCode=0", null).Refused());
+        }
+
+        [Fact]
+        public async Task ResultBeforeStageWithoutInvitationNotifiesItsManagers()
+        {
+            var s = await NewScenario(false);
+            await Invite(s, s.Applying, s.Stage1);
+            await SaveResult(s, s.Applying, "7");
+            var next = _api.Query(c => c.JobApplyingStages.Single(p => p.RecruitJobCode == s.Job && p.PersonalInterviewStageCode == s.Stage2));
+            Assert.False(next.SendInvetation);
+            Assert.True(_api.Query(c => c.JobApplyingStageDetails.Any(p => p.JobApplyingStageCode == next.JobApplyingStageCode)));
+            Assert.Equal(1, _api.Query(c => c.Notifications.Single(p => p.UserCode == s.Manager && p.PersonalInterviewStageCode == s.Stage2)).FromUserCode);
+            Assert.Contains(Mails($"mgr{s.Key}@example.com"), m => m.Contains("Subject: Candidate interview"));
         }
 
         [Fact]

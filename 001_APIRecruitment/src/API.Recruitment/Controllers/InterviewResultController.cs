@@ -92,6 +92,7 @@ namespace API.Recruitment.Controllers
         {
             try
             {
+                _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
                 _appService.SaveInterviewResult(value);
                 return GetOk(value);
             }
