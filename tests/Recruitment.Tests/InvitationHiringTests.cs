@@ -61,8 +61,8 @@ namespace Recruitment.Tests
             var links = _api.Insert(new EvaluationInterviewStage { EvaluationParameterCode = parameter.EvaluationParameterCode, PersonalInterviewStageCode = s.Stage1 },
                 new EvaluationInterviewStage { EvaluationParameterCode = parameter.EvaluationParameterCode, PersonalInterviewStageCode = s.Stage2 });
             s.Evaluation1 = links[0].EvaluationInterviewStageCode;
-            _api.Insert(new SecUserGeneralType { SecurityUserCode = s.Hr, GeneralTypeCode = 9 });
-            s.Job = (await _client.PostAsJsonAsync("api/RecruitJob", new { positionCode = "P" + s.Key, jobCategoryCode = category.JobCategoryCode, workSiteCode = site.WorkSiteCode, genderCode = 2, generalTypeCode = 9, status = 1, isActive = true }).Read<RecruitJobDto>()).RecruitJobCode.Value;
+            _api.Insert(new SecUserGeneralType { SecurityUserCode = s.Hr, GeneralTypeCode = 201 });
+            s.Job = (await _client.PostAsJsonAsync("api/RecruitJob", new { positionCode = "P" + s.Key, jobCategoryCode = category.JobCategoryCode, workSiteCode = site.WorkSiteCode, genderCode = 2, generalTypeCode = 201, status = 1, isActive = true }).Read<RecruitJobDto>()).RecruitJobCode.Value;
             s.Apply = _api.Insert(new ApplyForJob { RecruitJobCode = s.Job, ForeignerUserCode = s.Candidate, IsSubmitted = true, TotalGrade = 70, PersonalInterviewStageCode = s.Stage1 })[0].ApplyForJobCode;
             _api.Insert(new ForeignerJobStage { RecruitJobCode = s.Job, ForeignerUserCode = s.Candidate, PersonalInterviewStageCode = s.Stage1, StepNumber = 1, UserCodeResponsibleInterview = s.Manager.ToString() },
                 new ForeignerJobStage { RecruitJobCode = s.Job, ForeignerUserCode = s.Candidate, PersonalInterviewStageCode = s.Stage2, StepNumber = 2, UserCodeResponsibleInterview = s.Manager.ToString() });

@@ -55,7 +55,7 @@ namespace BLL.Recruitment.AppServices
                 TestResult = p.TestResult ?? 0,
                 JobPositionName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.RecruitJobNavigation.PositionNavigation.Arabic_Name : p.RecruitJobNavigation.PositionNavigation.Name,
                 CandidateNmae = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.ForeignerUserNavigation.Arabic_Name : p.ForeignerUserNavigation.Name,
-                GenderCode = (int)p.RecruitJobNavigation.GenderCode,
+                GenderCode = (int)p.RecruitJobNavigation.GenderCode.GetValueOrDefault(),
                 CountryName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Name,
                 CityName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Name,
                 PersonalInterviewStageName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.PersonalInterviewStagesNavigation.Arabic_Name : p.PersonalInterviewStagesNavigation.Name
