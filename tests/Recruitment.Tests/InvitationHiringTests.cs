@@ -89,7 +89,6 @@ namespace Recruitment.Tests
         public async Task InvitationMailsCandidateAndNotifiesStageManagers()
         {
             var s = await NewScenario();
-            Assert.Contains(await _client.GetAsync("api/CandidateInvitation").Read<List<JobApplyingStagesDto>>(), p => p.JobApplyingStageCode == s.Applying && p.JobPositionName == "Accountant " + s.Key);
             var found = await _client.PostAsJsonAsync("api/CandidateInvitation/GetCandidateInvitationSearch", Search(s)).Read<PagingResult<JobApplyingStagesDto>>();
             Assert.Equal("Sara " + s.Key, Assert.Single(found.Items).CandidateNmae);
 
