@@ -55,7 +55,7 @@ namespace BLL.Recruitment.AppServices
                 TestResult = p.TestResult ?? 0,
                 JobPositionName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.RecruitJobNavigation.PositionNavigation.Arabic_Name : p.RecruitJobNavigation.PositionNavigation.Name,
                 CandidateNmae = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.ForeignerUserNavigation.Arabic_Name : p.ForeignerUserNavigation.Name,
-                GenderCode = (int)p.RecruitJobNavigation.GenderCode,
+                GenderCode = (int)p.RecruitJobNavigation.GenderCode.GetValueOrDefault(),
                 CountryName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Name,
                 CityName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Name,
                 PersonalInterviewStageName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.PersonalInterviewStagesNavigation.Arabic_Name : p.PersonalInterviewStagesNavigation.Name
@@ -207,7 +207,7 @@ namespace BLL.Recruitment.AppServices
         {
             #region Send FengerUser Via Email
             List<int> lstToUser = new List<int>() { model.ForeignerUserCode };
-            List<MailAddress> mailingList = GetToUserMailingList(lstToUser);
+            List<MailAddress> mailingList = GetToForeignerMailingList(lstToUser);
             if (mailingList != null && mailingList.Any())
             {
                 List<MailAddress> lstCC = new List<MailAddress>();
@@ -447,7 +447,7 @@ namespace BLL.Recruitment.AppServices
 
             List<int> lstToUser = new List<int>() { model.ForeignerUserCode };
 
-            List<MailAddress> mailingList = GetToUserMailingList(lstToUser);
+            List<MailAddress> mailingList = GetToForeignerMailingList(lstToUser);
             if (mailingList != null && mailingList.Any())
             {
 
