@@ -15,36 +15,12 @@ namespace Models.Recruitment
         public CreateModifyDto Audit { get; set; }
     }
 
-    public class CandidateApplyingStagesSearch : QuickSearchDto
+    public class CandidateApplyingStagesSearch : DAL.Recruitment.Models.CandidateApplyingStagesSearchDto
     {
-        public int? SrchRecruitJobCode { get; set; }
-        public int? SrchPersonalInterviewStagesCode { get; set; }
-        public int? SrchResultStatus { get; set; }
-        public int? SrchUserCode { get; set; }
-        public string StrUserCode { get; set; }
-        public int? SrchForeignerUserCode { get; set; }
-        public bool SrchInvetationSent { get; set; }
     }
 
-    public class CandidateApplyingStagesDto
+    public class CandidateApplyingStagesDto : DAL.Recruitment.Models.CandidateApplyingStagesModel
     {
-        public int JobApplyingStageCode { get; set; }
-        public int ForeignerUserCode { get; set; }
-        public int RecruitJobCode { get; set; }
-        public int ApplyForJobCode { get; set; }
-        public string CandidateNmae { get; set; }
-        public string CandidateAddress { get; set; }
-        public string CandidatePhone { get; set; }
-        public int GenderCode { get; set; }
-        public string CountryName { get; set; }
-        public string CityName { get; set; }
-        public string JobPositionName { get; set; }
-        public bool SendInvitation { get; set; }
-        public byte? TestResult { get; set; }
-        public bool SendToManger { get; set; }
-        public int PersonalInterviewStageCode { get; set; }
-        public string PersonalInterviewStageName { get; set; }
-        public string CandidateOpinion { get; set; }
     }
 
     public class JobApplyingStagesDto
