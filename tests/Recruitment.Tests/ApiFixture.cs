@@ -30,6 +30,8 @@ namespace Recruitment.Tests
             builder.UseSetting("StorageSettings:BlobRoot", Path.Combine(DataFolder, "blobs"));
         }
 
+        public static string Unique(string name) => name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
+
         public HttpClient Client(int userCode = 1)
         {
             var client = CreateClient();

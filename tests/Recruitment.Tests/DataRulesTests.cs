@@ -18,13 +18,12 @@ namespace Recruitment.Tests
             _api = api;
         }
 
-        private static string Unique(string name) => name + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
 
         [Fact]
         public void AuditEditKeepsCreation()
         {
             var created = new DateTime(2020, 1, 2);
-            var group = _api.Insert(new JobOfferParameterGroup { Name = Unique("Group"), Arabic_Name = "مجموعة", Audit = new Audit { CreatedBy = 5, CreationDate = created } })[0];
+            var group = _api.Insert(new JobOfferParameterGroup { Name = ApiFixture.Unique("Group"), Arabic_Name = "مجموعة", Audit = new Audit { CreatedBy = 5, CreationDate = created } })[0];
             _api.Query(c =>
             {
                 var unitOfWork = new UnitOfWork(c);
@@ -40,10 +39,10 @@ namespace Recruitment.Tests
         [Fact]
         public void RecruitJobWithApplicantsOnlyChangesOnlineStatusAndConditions()
         {
-            var position = _api.Insert(new Position { PositionCode = Unique("P"), Name = "Accountant", Arabic_Name = "محاسب" })[0];
-            var category = _api.Insert(new JobCategory { Name = Unique("Finance"), Arabic_Name = "مالية", IsActive = true })[0];
-            var site = _api.Insert(new WorkSite { Name = Unique("Head office"), Arabic_Name = "المقر" })[0];
-            var candidate = _api.Insert(new ForeignerUser { Name = Unique("Candidate"), Email = "candidate@example.com" })[0];
+            var position = _api.Insert(new Position { PositionCode = ApiFixture.Unique("P"), Name = "Accountant", Arabic_Name = "محاسب" })[0];
+            var category = _api.Insert(new JobCategory { Name = ApiFixture.Unique("Finance"), Arabic_Name = "مالية", IsActive = true })[0];
+            var site = _api.Insert(new WorkSite { Name = ApiFixture.Unique("Head office"), Arabic_Name = "المقر" })[0];
+            var candidate = _api.Insert(new ForeignerUser { Name = ApiFixture.Unique("Candidate"), Email = "candidate@example.com" })[0];
             var job = _api.Insert(new RecruitJob { PositionCode = position.PositionCode, JobCategoryCode = category.JobCategoryCode, WorkSiteCode = site.WorkSiteCode, Status = 1, IsActive = true })[0];
             _api.Insert(new ApplyForJob { RecruitJobCode = job.RecruitJobCode, ForeignerUserCode = candidate.ForeignerUserCode });
 
@@ -62,7 +61,7 @@ namespace Recruitment.Tests
         [Fact]
         public void ConfigParameterIsReadByKey()
         {
-            var key = Unique("Key");
+            var key = ApiFixture.Unique("Key");
             _api.Insert(new ConfigParameter { ConfigKey = key, ConfigValue = "42" });
             Assert.Equal("42", _api.Query(c => new UnitOfWork(c).ConfigParameterRepository.GetConfigParameterValueByKey(key)));
             Assert.Null(_api.Query(c => new UnitOfWork(c).ConfigParameterRepository.GetConfigParameterValueByKey(key + "'")));
@@ -73,7 +72,7 @@ namespace Recruitment.Tests
         {
             var user = _api.Insert(new SecurityUser { SecurityUserCode = 9061, UserName = "auditor", Name = "Auditor", Arabic_Name = "مدقق" })[0];
             var menu = _api.Insert(new SystemMenu { SystemMenuCode = 9062, Name = "Recruitment setup", Arabic_Name = "إعداد" })[0];
-            var name = Unique("Audited");
+            var name = ApiFixture.Unique("Audited");
             _api.Query(c =>
             {
                 var unitOfWork = new UnitOfWork(c) { LogData = LogData.CreateLogData("127.0.0.1", user.SecurityUserCode, menu.SystemMenuCode, "win", true) };

@@ -24,7 +24,6 @@ namespace Recruitment.Tests
             _api = api;
         }
 
-        private static string Unique(string name) => name + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
 
         private static object Search(string text) => new { isQuickSearch = true, srchQuickSearch = text, pagingRequest = new { pageNumber = 1, pageSize = 10 } };
 
@@ -32,7 +31,7 @@ namespace Recruitment.Tests
         public async Task JobOfferParameterGroupIsKept()
         {
             var client = _api.Client();
-            var name = Unique("Salary");
+            var name = ApiFixture.Unique("Salary");
             var group = await client.PostAsJsonAsync("api/JobOfferParameterGroup", new { name, arabic_Name = name }).Read<JobOfferParameterGroupDto>();
             await client.PutAsJsonAsync($"api/JobOfferParameterGroup/{group.JobOfferParameterGroupCode}", new { name = name + " pkg", arabic_Name = name }).Read<JobOfferParameterGroupDto>();
 
@@ -50,15 +49,15 @@ namespace Recruitment.Tests
         public async Task JobOfferParametersAreOrderedInTheirGroup()
         {
             var client = _api.Client();
-            var group = await client.PostAsJsonAsync("api/JobOfferParameterGroup", new { name = Unique("Allowances"), arabic_Name = Unique("بدلات") }).Read<JobOfferParameterGroupDto>();
+            var group = await client.PostAsJsonAsync("api/JobOfferParameterGroup", new { name = ApiFixture.Unique("Allowances"), arabic_Name = ApiFixture.Unique("بدلات") }).Read<JobOfferParameterGroupDto>();
             var code = group.JobOfferParameterGroupCode;
             Assert.Equal(1, await client.GetAsync($"api/JobOfferParameter/GetMaxOrderNo?jobOfferParameterGroupCode={code}").Read<int>());
 
             JobOfferParameterDto Parameter(string name, int orderNo, bool active) => new JobOfferParameterDto { JobOfferParameterGroupCode = code, Name = name, Arabic_Name = name, ParameterType = 1, OrderNo = orderNo, IsActive = active };
-            var housing = await client.PostAsJsonAsync("api/JobOfferParameter", Parameter(Unique("Housing"), 1, true)).Read<JobOfferParameterDto>();
-            var transport = await client.PostAsJsonAsync("api/JobOfferParameter", Parameter(Unique("Transport"), 2, false)).Read<JobOfferParameterDto>();
+            var housing = await client.PostAsJsonAsync("api/JobOfferParameter", Parameter(ApiFixture.Unique("Housing"), 1, true)).Read<JobOfferParameterDto>();
+            var transport = await client.PostAsJsonAsync("api/JobOfferParameter", Parameter(ApiFixture.Unique("Transport"), 2, false)).Read<JobOfferParameterDto>();
             Assert.Equal(3, await client.GetAsync($"api/JobOfferParameter/GetMaxOrderNo?jobOfferParameterGroupCode={code}").Read<int>());
-            Assert.Equal(RecruitmentCommonRes.OrderNoAlreadyExist, await client.PostAsJsonAsync("api/JobOfferParameter", Parameter(Unique("Food"), 2, true)).Refused());
+            Assert.Equal(RecruitmentCommonRes.OrderNoAlreadyExist, await client.PostAsJsonAsync("api/JobOfferParameter", Parameter(ApiFixture.Unique("Food"), 2, true)).Refused());
             Assert.Equal(RecruitmentCommonRes.NameAlreadyExist, await client.PostAsJsonAsync("api/JobOfferParameter", Parameter(housing.Name, 5, true)).Refused());
 
             transport.Name += " renamed";
@@ -82,8 +81,8 @@ namespace Recruitment.Tests
             var client = _api.Client();
             if (!_api.Query(c => c.ParameterTypes.Any(p => p.ParameterTypeCode == 2)))
                 _api.Insert(new ParameterType { ParameterTypeCode = 2, Name = "Choices", Arabic_Name = "اختيارات" });
-            var stage = await client.PostAsJsonAsync("api/JobApplySteps", new { name = Unique("Panel"), arabic_Name = "لجنة" }).Read<PersonalInterviewStagesDto>();
-            var name = Unique("Communication");
+            var stage = await client.PostAsJsonAsync("api/JobApplySteps", new { name = ApiFixture.Unique("Panel"), arabic_Name = "لجنة" }).Read<PersonalInterviewStagesDto>();
+            var name = ApiFixture.Unique("Communication");
             var saved = await client.PostAsJsonAsync("api/EvaluationParameter", new
             {
                 name, arabic_Name = name, parameterTypeCode = 2, isActive = true,
@@ -115,7 +114,7 @@ namespace Recruitment.Tests
         public async Task InterviewStageIsKept()
         {
             var client = _api.Client();
-            var name = Unique("HR interview");
+            var name = ApiFixture.Unique("HR interview");
             var stage = await client.PostAsJsonAsync("api/JobApplySteps", new { name, arabic_Name = name, subject = "Invitation", body = "Dear candidate", needInvatition = true }).Read<PersonalInterviewStagesDto>();
             var id = stage.PersonalInterviewStageCode;
             await client.PutAsJsonAsync($"api/JobApplySteps/{id}", new { personalInterviewStageCode = id, name, arabic_Name = name, subject = "Updated", body = "Dear candidate" }).Read<PersonalInterviewStagesDto>();
@@ -140,7 +139,7 @@ namespace Recruitment.Tests
             SetAzureWorked(azure);
             try
             {
-                var name = Unique("Passport");
+                var name = ApiFixture.Unique("Passport");
                 var saved = await client.PostAsJsonAsync("api/RecruitRequiredFile", new { name, arabic_Name = name, description = "copy", fileName = "passport.pdf", content = Encoding.UTF8.GetBytes("scan"), clientCode = 1, branchId = 1 }).Read<RecruitRequiredFilesDto>();
                 var folder = azure ? Path.Combine(_api.DataFolder, "blobs", "Recruitment", "1", "1") : Path.Combine(_api.DataFolder, "files");
                 var file = Path.Combine(folder, "RecruitRequiredFiles", saved.RecruitRequiredFileCode.Value.ToString("D6"), "passport.pdf");

@@ -24,7 +24,6 @@ namespace Recruitment.Tests
             _client = api.Client();
         }
 
-        private static string Unique(string text) => text + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         private int CodeOf(string description) =>
             _api.Query(c => c.Rec_QuestionTemplates.Single(p => p.QuestionDescription == description).QuestionTemplateCode);
@@ -35,7 +34,7 @@ namespace Recruitment.Tests
             var types = await _client.GetAsync("api/QuestionTemplate/GetAllQuestionTypesList").Read<List<QuestionTypeListDto>>();
             Assert.Equal(new[] { 1, 2, 3, 4, 5 }, types.Select(t => t.QuestionTypeCode).OrderBy(c => c));
 
-            var text = Unique("Why this job?");
+            var text = ApiFixture.Unique("Why this job?");
             await _client.PostAsJsonAsync("api/QuestionTemplate", new { questionTypeCode = 1, questionKind = 1, questionDescription = text, questionGrade = 5, isActive = true, systemMenuCode = 47,
                 rec_QuestionTemplatePositions = new[] { new { positionCode = "QT-P1" } } }).Read<QuestionTemplateDto>();
             var id = CodeOf(text);
@@ -61,7 +60,7 @@ namespace Recruitment.Tests
         [Fact]
         public async Task AnswerKindsAreAddedReadAndEditedInPlace()
         {
-            var closed = Unique("Driving licence?");
+            var closed = ApiFixture.Unique("Driving licence?");
             await _client.PostAsJsonAsync("api/QuestionTemplate/AddClosedQuestion", new { questionTypeCode = 2, questionKind = 1, questionDescription = closed, isActive = true, answerValue = true }).Read<ClosedQuestionTemplateDto>();
             var closedRead = await _client.GetAsync($"api/QuestionTemplate/GetClosedQuestion?id={CodeOf(closed)}").Read<ClosedQuestionTemplateDto>();
             Assert.True(closedRead.AnswerValue);
@@ -69,7 +68,7 @@ namespace Recruitment.Tests
             await _client.PostAsJsonAsync("api/QuestionTemplate/EditClosedQuestion", closedRead).Read<ClosedQuestionTemplateDto>();
             Assert.False(Assert.Single(_api.Query(c => c.Rec_ClosedAnswers.Where(p => p.QuestionTemplateCode == closedRead.QuestionTemplateCode).ToList())).AnswerValue);
 
-            var range = Unique("Years of experience?");
+            var range = ApiFixture.Unique("Years of experience?");
             await _client.PostAsJsonAsync("api/QuestionTemplate/AddNumRangeQuestion", new { questionTypeCode = 3, questionKind = 1, questionDescription = range, isActive = true, fromNumber = 2, toNumber = 10 }).Read<NumRangeQuestionTemplateDto>();
             var rangeRead = await _client.GetAsync($"api/QuestionTemplate/GetNumRangeQuestion?id={CodeOf(range)}").Read<NumRangeQuestionTemplateDto>();
             Assert.Equal((2m, 10m), (rangeRead.FromNumber, rangeRead.ToNumber));
@@ -77,7 +76,7 @@ namespace Recruitment.Tests
             await _client.PostAsJsonAsync("api/QuestionTemplate/EditNumRangeQuestion", rangeRead).Read<NumRangeQuestionTemplateDto>();
             Assert.Equal(12m, Assert.Single(_api.Query(c => c.NumRangeAnswers.Where(p => p.QuestionTemplateCode == rangeRead.QuestionTemplateCode).ToList())).ToNumber);
 
-            var dates = Unique("Graduation date?");
+            var dates = ApiFixture.Unique("Graduation date?");
             await _client.PostAsJsonAsync("api/QuestionTemplate/AddDateRangeQuestion", new { questionTypeCode = 4, questionKind = 1, questionDescription = dates, isActive = true, fromDate = "2010-01-01", toDate = "2020-12-31" }).Read<DateRangeQuestionTemplateDto>();
             var datesRead = await _client.GetAsync($"api/QuestionTemplate/GetDateRangeQuestion?id={CodeOf(dates)}").Read<DateRangeQuestionTemplateDto>();
             Assert.Equal(new DateTime(2010, 1, 1), datesRead.FromDate);
@@ -85,7 +84,7 @@ namespace Recruitment.Tests
             await _client.PostAsJsonAsync("api/QuestionTemplate/EditDateRangeQuestion", datesRead).Read<DateRangeQuestionTemplateDto>();
             Assert.Equal(new DateTime(2021, 6, 30), Assert.Single(_api.Query(c => c.Rec_DateRangeAnswers.Where(p => p.QuestionTemplateCode == datesRead.QuestionTemplateCode).ToList())).ToDate);
 
-            var choice = Unique("Languages?");
+            var choice = ApiFixture.Unique("Languages?");
             await _client.PostAsJsonAsync("api/QuestionTemplate/AddMultiChoiceQuestion", new { questionTypeCode = 5, questionKind = 1, questionDescription = choice, isActive = true,
                 rec_QuestionTemplatePositions = new[] { new { positionCode = "QT-P1" } },
                 multiChoiceAnswers = new[] { new { answerDescription = "English", isTrue = true }, new { answerDescription = "French", isTrue = false } } }).Read<MultiChoiceQuestionTemplateDto>();
@@ -102,7 +101,7 @@ namespace Recruitment.Tests
         [Fact]
         public async Task DuplicateDescriptionIsRefusedAndTemplateUsedByJobIsKept()
         {
-            var text = Unique("Own a car?");
+            var text = ApiFixture.Unique("Own a car?");
             var position = "QT" + Guid.NewGuid().ToString("N").Substring(0, 8);
             await _client.PostAsJsonAsync("api/QuestionTemplate/AddClosedQuestion", new { questionTypeCode = 2, questionKind = 1, questionDescription = text, isActive = true, questionGrade = 4, answerValue = true,
                 rec_QuestionTemplatePositions = new[] { new { positionCode = position } } }).Read<QuestionTemplateDto>();
