@@ -22,6 +22,10 @@ namespace API.Recruitment
                 new ConfigParameter { ConfigKey = "AzureWorked", ConfigValue = "False" },
                 new ConfigParameter { ConfigKey = ConfigParametersKeys.Rec_ManagerScheduleinterviews, ConfigValue = "False" },
                 new ConfigParameter { ConfigKey = "AddingJobOfferRequest", ConfigValue = "False" });
+            context.TermsAndConditions.Add(new TermAndCondition { IsRecruitment = true, TermsAndConditions = "", Arabic_TermsAndConditions = "" });
+            context.ParameterTypes.AddRange(
+                new ParameterType { ParameterTypeCode = 1, Name = "Degree", Arabic_Name = "درجة" },
+                new ParameterType { ParameterTypeCode = 2, Name = "Choices", Arabic_Name = "اختيارات" });
             const string stage = " Stage: @Model.StageName (@Model.StageNumber of @Model.StageCount), job: @Model.RecruitmentJobNameEn.";
             AddTemplate(context, EmailTemplateCodes.CandidateEvaluationAccepted, "Your application was accepted", "Dear @Model.CandidateName, your application has been accepted.");
             AddTemplate(context, EmailTemplateCodes.CandidateEvaluationRejected, "Your application", "Dear @Model.CandidateName, we regret that your application was not accepted.");

@@ -79,8 +79,6 @@ namespace Recruitment.Tests
         public async Task EvaluationParameterKeepsItsChoices()
         {
             var client = _api.Client();
-            if (!_api.Query(c => c.ParameterTypes.Any(p => p.ParameterTypeCode == 2)))
-                _api.Insert(new ParameterType { ParameterTypeCode = 2, Name = "Choices", Arabic_Name = "اختيارات" });
             var stage = await client.PostAsJsonAsync("api/JobApplySteps", new { name = ApiFixture.Unique("Panel"), arabic_Name = "لجنة" }).Read<PersonalInterviewStagesDto>();
             var name = ApiFixture.Unique("Communication");
             var saved = await client.PostAsJsonAsync("api/EvaluationParameter", new
@@ -97,7 +95,7 @@ namespace Recruitment.Tests
             Assert.Equal(new[] { "Fair" }, _api.Query(c => c.EvaluationParameterChoices.Where(p => p.EvaluationParameterCode == saved.EvaluationParameterCode).Select(p => p.Description).ToList()));
             Assert.Equal(RecruitmentCommonRes.NameAlreadyExist, await client.PostAsJsonAsync("api/EvaluationParameter", new { name, arabic_Name = "x", parameterTypeCode = 2 }).Refused());
 
-            Assert.Contains(await client.GetAsync("api/EvaluationParameter/GetParameterTypes").Read<List<ParameterTypeDto>>(), t => t.ParameterTypeCode == 2);
+            Assert.Equal(new[] { 1, 2 }, (await client.GetAsync("api/EvaluationParameter/GetParameterTypes").Read<List<ParameterTypeDto>>()).Select(t => t.ParameterTypeCode).OrderBy(c => c));
             Assert.Contains(await client.GetAsync("api/EvaluationParameter/GetActiveEvaluationParameters").Read<List<EvaluationParameterDto>>(), p => p.Name == name);
             Assert.Single((await client.PostAsJsonAsync("api/EvaluationParameter/GetEvaluationParameterSearch", Search(name)).Read<PagingResult<EvaluationParameterDto>>()).Items);
             var url = $"api/EvaluationParameter/GetEvaluationParameterForInterviewStage?parameterTypeCode=2&personalInterviewStageCode={stage.PersonalInterviewStageCode}";

@@ -37,15 +37,15 @@ namespace Recruitment.Tests
         public async Task TermsAreSavedAndRedisplayResetsApprovals()
         {
             var client = _api.Client();
-            var created = new DateTime(2026, 1, 1);
-            var terms = _api.Insert(new TermAndCondition { TermsAndConditions = "Terms", Arabic_TermsAndConditions = "الشروط", IsRecruitment = true, CreatedBy = 9, CreationDate = created })[0];
+            var terms = await client.GetAsync("api/RecruitmentTermAndCondition/GetTermAndCondition").Read<TermAndConditionDto>();
+            Assert.True(terms.TermsAndConditionsId > 0);
             var approved = _api.Insert(new ForeignerUser { Name = "Approver", Email = "approver@test", ApproveTermsAndConditions = true })[0];
-            Assert.Equal(terms.TermsAndConditionsId, (await client.GetAsync("api/RecruitmentTermAndCondition/GetTermAndCondition").Read<TermAndConditionDto>()).TermsAndConditionsId);
             Assert.Contains(await client.GetAsync("api/RecruitmentTermAndCondition/GetApproveTermsAndConditions").Read<List<ForeignerUserDto>>(), u => u.ForeignerUserCode == approved.ForeignerUserCode);
 
             await client.PostAsJsonAsync("api/RecruitmentTermAndCondition", new { terms.TermsAndConditionsId, termsAndConditions = "New terms", arabic_TermsAndConditions = "شروط جديدة" }).Read<TermAndConditionDto>();
-            var saved = _api.Query(c => c.TermsAndConditions.Single(t => t.TermsAndConditionsId == terms.TermsAndConditionsId));
-            Assert.Equal(("New terms", 9, created, 1), (saved.TermsAndConditions, saved.CreatedBy.Value, saved.CreationDate.Value, saved.ModifiedBy.Value));
+            var saved = await client.GetAsync("api/RecruitmentTermAndCondition/GetTermAndCondition").Read<TermAndConditionDto>();
+            Assert.Equal((terms.TermsAndConditionsId, "New terms", "شروط جديدة"), (saved.TermsAndConditionsId, saved.TermsAndConditions, saved.Arabic_TermsAndConditions));
+            Assert.Equal(1, _api.Query(c => c.TermsAndConditions.Single(t => t.TermsAndConditionsId == terms.TermsAndConditionsId)).ModifiedBy);
             Assert.Contains(await client.GetAsync("api/RecruitmentTermAndCondition/GetApproveTermsAndConditions").Read<List<ForeignerUserDto>>(), u => u.ForeignerUserCode == approved.ForeignerUserCode);
 
             await client.PostAsJsonAsync("api/RecruitmentTermAndCondition", new { terms.TermsAndConditionsId, termsAndConditions = "New terms", saveWithRedisplayForAllUser = true }).Read<TermAndConditionDto>();
