@@ -62,6 +62,7 @@ namespace Recruitment.Tests
         public async Task CandidatesOfAJobAreReadWithTheirDetailsQuestionsAndAnswers()
         {
             var rows = CandidateRows.Make(_api, (7, new DateTime(2026, 1, 5)), (9, new DateTime(2026, 1, 6)));
+            _api.Query(c => { c.RecruitJobs.Find(rows.Job.RecruitJobCode).GenderCode = null; return c.SaveChanges(); });
             var template = new QuestionTemplate { QuestionTypeCode = 5, QuestionKind = 1, QuestionDescription = "Years?", IsActive = true,
                 MultiChoiceAnswers = { new MultiChoiceAnswer { AnswerDescription = "Over five", IsTrue = true } } };
             var questions = _api.Insert(new RecruitJobQuestion { RecruitJobCode = rows.Job.RecruitJobCode, QuestionTemplateNavigation = template, QuestionGrade = 5 },

@@ -136,7 +136,7 @@ namespace BLL.Recruitment.AppServices
                 CandidateNmae = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? 
                 p.ForeignerUserNavigation.Arabic_Name : 
                 p.ForeignerUserNavigation.Name,
-                GenderCode =(int)p.RecruitJobNavigation.GenderCode,
+                GenderCode =(int)p.RecruitJobNavigation.GenderCode.GetValueOrDefault(),
                 KillerQuestion = p.killerQuestion,
                 JobHaveQuestion=p.HaveQuestion,
                 IsInternal= p.IsInternal,
