@@ -63,6 +63,9 @@ namespace Models.Recruitment
         public int? CreatedBy { get; set; }
         public DateTime? CreationDate { get; set; }
         public string CreationDateHijri { get; set; }
+        public int? ModifiedBy { get; set; }
+        public DateTime? ModificationDate { get; set; }
+        public string ModificationDateHijri { get; set; }
         public List<InterviewScheduleDto> InterviewScheduleList { get; set; } = new List<InterviewScheduleDto>();
         public List<JobApplyingStageEvaluationDto> JobApplyingStageEvaluations { get; set; } = new List<JobApplyingStageEvaluationDto>();
         public List<JobApplyingStageFilesDto> Rec_JobApplyingStageFiles { get; set; } = new List<JobApplyingStageFilesDto>();

@@ -210,7 +210,8 @@ namespace Recruitment.Tests
             await SaveResult(s, s.Applying, "7");
             var next = _api.Query(c => c.JobApplyingStages.Single(p => p.RecruitJobCode == s.Job && p.PersonalInterviewStageCode == s.Stage2));
             Assert.False(next.SendInvetation);
-            Assert.True(_api.Query(c => c.JobApplyingStageDetails.Any(p => p.JobApplyingStageCode == next.JobApplyingStageCode)));
+            var opened = _api.Query(c => c.JobApplyingStageDetails.Single(p => p.JobApplyingStageCode == next.JobApplyingStageCode));
+            Assert.Equal((1, DateTime.Today, DALTATO.DateUtilities.DateTimeUtilities.ConvertDateToHijri(DateTime.Today)), (opened.CreatedBy, opened.CreationDate.Date, opened.CreationDateHijri));
             Assert.Equal(1, _api.Query(c => c.Notifications.Single(p => p.UserCode == s.Manager && p.PersonalInterviewStageCode == s.Stage2)).FromUserCode);
             Assert.Contains(Mails($"mgr{s.Key}@example.com"), m => m.Contains("Subject: Candidate interview"));
         }

@@ -5,6 +5,7 @@ using Microsoft.Extensions.Configuration;
 using Models.Recruitment;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
+using DALTATO.DateUtilities;
 using DALTATO.Integration;
 using System;
 using System.Threading.Tasks;
@@ -92,6 +93,9 @@ namespace API.Recruitment.Controllers
         {
             try
             {
+                value.ModifiedBy = ActionBy;
+                value.ModificationDate = ActionDate;
+                value.ModificationDateHijri = DateTimeUtilities.ConvertDateToHijri(value.ModificationDate.Value, 0);
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
                 _appService.SaveInterviewResult(value);
                 return GetOk(value);
