@@ -44,8 +44,7 @@ namespace Recruitment.Tests
 
             await client.PostAsJsonAsync("api/RecruitmentTermAndCondition", new { terms.TermsAndConditionsId, termsAndConditions = "New terms", arabic_TermsAndConditions = "شروط جديدة" }).Read<TermAndConditionDto>();
             var saved = await client.GetAsync("api/RecruitmentTermAndCondition/GetTermAndCondition").Read<TermAndConditionDto>();
-            Assert.Equal((terms.TermsAndConditionsId, "New terms", "شروط جديدة"), (saved.TermsAndConditionsId, saved.TermsAndConditions, saved.Arabic_TermsAndConditions));
-            Assert.Equal(1, _api.Query(c => c.TermsAndConditions.Single(t => t.TermsAndConditionsId == terms.TermsAndConditionsId)).ModifiedBy);
+            Assert.Equal((terms.TermsAndConditionsId, "New terms", "شروط جديدة", 1), (saved.TermsAndConditionsId, saved.TermsAndConditions, saved.Arabic_TermsAndConditions, saved.Audit.ModifiedBy));
             Assert.Contains(await client.GetAsync("api/RecruitmentTermAndCondition/GetApproveTermsAndConditions").Read<List<ForeignerUserDto>>(), u => u.ForeignerUserCode == approved.ForeignerUserCode);
 
             await client.PostAsJsonAsync("api/RecruitmentTermAndCondition", new { terms.TermsAndConditionsId, termsAndConditions = "New terms", saveWithRedisplayForAllUser = true }).Read<TermAndConditionDto>();
