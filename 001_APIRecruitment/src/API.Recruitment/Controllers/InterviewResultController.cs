@@ -87,6 +87,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
+        [DALTATOPermissionAction(DALTATOPermissions.InterviewStagesResult_Invitation)]
         [Route("SaveInterviewResult")]
         [HttpPost]
         public async Task<IActionResult> SaveInterviewResult(JobApplyingStageDetailDto value)

@@ -30,6 +30,7 @@ namespace API.Recruitment.Controllers
         /// <summary>
         /// <para>PARAM_META:[true,null]</para>
         /// </summary>
+        [DALTATOPermissionAction(5081)]
         [HttpGet]
         public async Task<IActionResult> GetJobOfferParameter()
         {

@@ -282,6 +282,7 @@ namespace API.Recruitment.Controllers
 
         }
 
+        [DALTATOPermissionAction(5074)]
         [Route("CancelJobOffer/{id}")]
         [HttpDelete]
         public async Task<IActionResult> CancelJobOffer(int id)
@@ -419,6 +420,7 @@ namespace API.Recruitment.Controllers
         }
         #endregion
 
+        [DALTATOPermissionAction(5100)]
         [Route("GetCandidatesAppliedJobsByRecJob")]
         [HttpPost]
         public async Task<IActionResult>
