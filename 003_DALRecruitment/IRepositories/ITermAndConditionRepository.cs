@@ -6,6 +6,7 @@ namespace DAL.Recruitment.IRepositories
     public interface ITermAndConditionRepository<TermAndCondition> : IDisposable, IDomainRepository<TermAndCondition>
     {
         TermAndCondition GetAllQueryab();
+        void Add(TermAndCondition entity);
         void Edit(TermAndCondition entity);
         void SetAllApproveTermsAndConditionsToFalse();
     }

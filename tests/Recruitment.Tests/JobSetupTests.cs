@@ -62,6 +62,7 @@ namespace Recruitment.Tests
 
             transport.Name += " renamed";
             await client.PutAsJsonAsync($"api/JobOfferParameter/{transport.JobOfferParameterCode}", transport).Read<JobOfferParameterDto>();
+            await client.PutAsJsonAsync($"api/JobOfferParameter/{housing.JobOfferParameterCode}", Parameter(housing.Name, 1, true)).Read<JobOfferParameterDto>();
             await client.PostAsJsonAsync("api/JobOfferParameter/UpdateSorting", new[] { new { jobOfferParameterCode = housing.JobOfferParameterCode, orderNo = 2 }, new { jobOfferParameterCode = transport.JobOfferParameterCode, orderNo = 1 } }).Read<int>();
             var sorted = await client.PostAsJsonAsync("api/JobOfferParameter/SortingJobGroupParameter_Read", new { jobOfferParameterGroupCode = code, pagingRequest = new { pageNumber = 1, pageSize = 10 } }).Read<PagingResult<JobOfferParameterDto>>();
             Assert.Equal(new int?[] { transport.JobOfferParameterCode, housing.JobOfferParameterCode }, sorted.Items.Select(p => p.JobOfferParameterCode));
@@ -91,6 +92,7 @@ namespace Recruitment.Tests
             Assert.All(read.EvaluationParameterChoice, c => Assert.Equal(saved.EvaluationParameterCode, c.EvaluationParameterCode));
 
             read.EvaluationParameterChoice = new List<EvaluationParameterChoiceDto> { new EvaluationParameterChoiceDto { Description = "Fair", IsTrue = true } };
+            read.EvaluationParameterCode = 0;
             await client.PutAsJsonAsync($"api/EvaluationParameter/{saved.EvaluationParameterCode}", read).Read<EvaluationParameterDto>();
             Assert.Equal(new[] { "Fair" }, _api.Query(c => c.EvaluationParameterChoices.Where(p => p.EvaluationParameterCode == saved.EvaluationParameterCode).Select(p => p.Description).ToList()));
             Assert.Equal(RecruitmentCommonRes.NameAlreadyExist, await client.PostAsJsonAsync("api/EvaluationParameter", new { name, arabic_Name = "x", parameterTypeCode = 2 }).Refused());

@@ -5,6 +5,7 @@ using System.Net.Http.Json;
 using System.Threading.Tasks;
 using DAL.Recruitment.Entities;
 using Microsoft.AspNetCore.Hosting;
+using Microsoft.EntityFrameworkCore;
 using Models.Recruitment;
 using Npgsql;
 using Xunit;
@@ -49,6 +50,9 @@ namespace Recruitment.Tests
 
             await client.PostAsJsonAsync("api/RecruitmentTermAndCondition", new { terms.TermsAndConditionsId, termsAndConditions = "New terms", saveWithRedisplayForAllUser = true }).Read<TermAndConditionDto>();
             Assert.DoesNotContain(await client.GetAsync("api/RecruitmentTermAndCondition/GetApproveTermsAndConditions").Read<List<ForeignerUserDto>>(), u => u.ForeignerUserCode == approved.ForeignerUserCode);
+
+            var added = await client.PostAsJsonAsync("api/RecruitmentTermAndCondition", new { termsAndConditions = "Other terms" }).Read<TermAndConditionDto>();
+            Assert.Equal(1, _api.Query(c => c.TermsAndConditions.Where(p => p.TermsAndConditionsId == added.TermsAndConditionsId && p.TermsAndConditions == "Other terms").ExecuteDelete()));
         }
 
         [Fact]

@@ -206,7 +206,7 @@ namespace BLL.Recruitment.AppServices
                 applyForJob.EvaluationDate = currentDate;
                 applyForJob.EvaluationDateHijri = currentDateHijri;
 
-                if (applyForJob.EvaluationStatus == (byte)EvaluationStatus.Accept)
+                if (applyForJob.EvaluationStatus == (byte)EvaluationStatus.Accept && interviewStage != null)
                 {
                     applyForJob.PersonalInterviewStageCode = interviewStage.PersonalInterviewStageCode;
                     var jobApplyingStage = new JobApplyingStagesDto
@@ -272,7 +272,7 @@ namespace BLL.Recruitment.AppServices
 
             var recruitJobStages = _unitOfWork.RecruitJobStagesRepository.GetRecruitJobStagesByJobCode(recruitJobCode);
             var initialRecruitJobStage = recruitJobStages.Where(x => x.StepNumber == 1).FirstOrDefault();
-            var perInterviewStage =
+            var perInterviewStage = initialRecruitJobStage == null ? null :
                 _unitOfWork.PersonalInterviewStagesRepository.GetById(initialRecruitJobStage.PersonalInterviewStageCode);
             var emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCode, generalTypeCode: lstRecruitJobCandidates.GeneralTypeCode);
 
@@ -288,12 +288,12 @@ namespace BLL.Recruitment.AppServices
             }
 
             if (emailTemplateCode == EmailTemplateCodes.CandidateEvaluationAccepted &&
-                !string.IsNullOrEmpty(initialRecruitJobStage.UserCodeResponsibleInterview) && !perInterviewStage.NeedInvatition)
+                !string.IsNullOrEmpty(initialRecruitJobStage?.UserCodeResponsibleInterview) && !perInterviewStage.NeedInvatition)
             {
                 var recruitModel = _unitOfWork.RecruitJobRepository.GetById(recruitJobCode);
                 var recruitDto = _mapper.Map<RecruitJobDto>(recruitModel);
                 var emailTemplateUserCandidateRecruitmentCode = EmailTemplateCodes.UserCandidateRecruitment;
-                GetEmailTemplateForInterviewStage(recruitModel, lstRecruitJobCandidates.ForeignerUserCode, emailTemplateUserCandidateRecruitmentCode, perInterviewStage, recruitJobStages.Count);
+                var interviewStageTemplate = GetEmailTemplateForInterviewStage(recruitModel, lstRecruitJobCandidates.ForeignerUserCode, emailTemplateUserCandidateRecruitmentCode, perInterviewStage, recruitJobStages.Count);
 
                 var lstUsers = initialRecruitJobStage.UserCodeResponsibleInterview.Split(',')
                    .Select(int.Parse).ToList();
@@ -301,11 +301,11 @@ namespace BLL.Recruitment.AppServices
                 var toUserMailingList = GetToUserMailingList(lstUsers);
                 if (toUserMailingList != null && toUserMailingList.Any())
                 {
-                    connectionString.SendMailWithEmbeddedImages(toUserMailingList, null, null, null, emailTemplate.Subject, emailBody, fileUrl);
+                    connectionString.SendMailWithEmbeddedImages(toUserMailingList, null, null, null, interviewStageTemplate.Subject, interviewStageTemplate.Body, fileUrl);
                     var url = lstRecruitJobCandidates.NotificationUrl + "?SrchApplyForJobCode=" +
                               EncryptUrl(lstRecruitJobCandidates.ApplyForJobCode.GetValueOrDefault().ToString()) + "&SrchInterviewStageCode=" +
                               EncryptUrl(perInterviewStage.PersonalInterviewStageCode.ToString());
-                    SendNotificationToUsers(url, LogData.UserCode, lstRecruitJobCandidates.ApplyForJobCode.GetValueOrDefault(), perInterviewStage.PersonalInterviewStageCode, emailTemplate, lstUsers);
+                    SendNotificationToUsers(url, LogData.UserCode, lstRecruitJobCandidates.ApplyForJobCode.GetValueOrDefault(), perInterviewStage.PersonalInterviewStageCode, interviewStageTemplate, lstUsers);
                 }
             }
         }

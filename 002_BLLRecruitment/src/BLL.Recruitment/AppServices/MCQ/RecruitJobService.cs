@@ -92,9 +92,10 @@ namespace BLL.Recruitment.AppServices
             var entity = _unitOfWork.RecruitJobRepository.GetById(id)??
                          throw new CustomException(RecruitmentCommonRes.NotExistdata);
             _unitOfWork.RecruitJobRepository.Remove(entity);
+            var result = _unitOfWork.Commit();
             ApplicationContext.AppConfiguration.RecruitmentFolderRecruitJob
                               .RemoveAttachment(entity.RecruitJobCode, ApplicationContext.AppConfiguration.StringRecruitFileFormatCode, entity.FilePath);
-            return _unitOfWork.Commit();
+            return result;
         }
         public int Save(RecruitJobDto model, int id = 0)
         {

@@ -44,6 +44,10 @@ namespace BLL.Recruitment.AppServices
             {
                 _unitOfWork.TermAndConditionRepository.Edit(termAndCondition);
             }
+            else
+            {
+                _unitOfWork.TermAndConditionRepository.Add(termAndCondition);
+            }
 
             if (model.SaveWithRedisplayForAllUser == true)
             {

@@ -71,6 +71,8 @@ namespace BLL.Recruitment.AppServices
         public int Save(EvaluationParameterDto model, int id = 0)
         {
             _unitOfWork.LogData = LogData;
+            if (id != 0)
+                model.EvaluationParameterCode = id;
             ValidateDto(model);
             var item = _mapper.Map<EvaluationParameterDto, EvaluationParameter>(model);
             if (id == 0)
@@ -90,7 +92,8 @@ namespace BLL.Recruitment.AppServices
             else
             {
                 item.EvaluationParameterCode = id;
-                var oldItem = _unitOfWork.EvaluationParameterRepository.GetById(id);
+                var oldItem = _unitOfWork.EvaluationParameterRepository.GetById(id)
+                              ?? throw new CustomException(RecruitmentCommonRes.NotExistdata);
                 item.CreatedBy = oldItem.CreatedBy;
                 item.CreationDate = oldItem.CreationDate;
 

@@ -77,8 +77,6 @@ namespace BLL.Recruitment.AppServices
 
             var entity = _mapper.Map<JobOfferParameterDto, JobOfferParameter>(model);
 
-            ValidateEntity(entity);
-
             if (id == 0)
             {
                 _unitOfWork.JobOfferParameterRepository.Add(entity);
@@ -88,6 +86,7 @@ namespace BLL.Recruitment.AppServices
                 entity.JobOfferParameterCode = id;
                 _unitOfWork.JobOfferParameterRepository.Edit(id, entity);
             }
+            ValidateEntity(entity);
             var result = _unitOfWork.Commit();
             model.JobOfferParameterCode = entity.JobOfferParameterCode;
             return result;
@@ -132,7 +131,8 @@ namespace BLL.Recruitment.AppServices
             foreach (var jobOffer in lstJobOfferParameter)
             {
 
-                var JobOfferParameterEntity = jobOfferParameterList.Where(p => p.JobOfferParameterCode == jobOffer.JobOfferParameterCode).SingleOrDefault();
+                var JobOfferParameterEntity = jobOfferParameterList.Where(p => p.JobOfferParameterCode == jobOffer.JobOfferParameterCode).SingleOrDefault()
+                    ?? throw new CustomException(RecruitmentCommonRes.NotExistdata);
                 JobOfferParameterEntity.OrderNo = jobOffer.OrderNo;
                 JobOfferParameterEntity.ModificationDate = currentDate;
                 JobOfferParameterEntity.ModifiedBy = userCode;
