@@ -75,6 +75,8 @@ namespace Recruitment.Tests
             rangeRead.ToNumber = 12;
             await _client.PostAsJsonAsync("api/QuestionTemplate/EditNumRangeQuestion", rangeRead).Read<NumRangeQuestionTemplateDto>();
             Assert.Equal(12m, Assert.Single(_api.Query(c => c.NumRangeAnswers.Where(p => p.QuestionTemplateCode == rangeRead.QuestionTemplateCode).ToList())).ToNumber);
+            await _client.PostAsJsonAsync("api/QuestionTemplate/EditClosedQuestion", new { rangeRead.QuestionTemplateCode, questionTypeCode = 2, questionKind = 1, questionDescription = range, isActive = true, answerValue = true }).Read<ClosedQuestionTemplateDto>();
+            Assert.True(Assert.Single(_api.Query(c => c.Rec_ClosedAnswers.Where(p => p.QuestionTemplateCode == rangeRead.QuestionTemplateCode).ToList())).AnswerValue);
 
             var dates = ApiFixture.Unique("Graduation date?");
             await _client.PostAsJsonAsync("api/QuestionTemplate/AddDateRangeQuestion", new { questionTypeCode = 4, questionKind = 1, questionDescription = dates, isActive = true, fromDate = "2010-01-01", toDate = "2020-12-31" }).Read<DateRangeQuestionTemplateDto>();

@@ -6,6 +6,7 @@ using System.Net.Http.Json;
 using System.Threading.Tasks;
 using DAL.Recruitment.Entities;
 using DALTATO.ExtensionMethods.Paging;
+using Microsoft.EntityFrameworkCore;
 using Models.Recruitment;
 using Models.Recruitment.Resource;
 using Xunit;
@@ -206,6 +207,10 @@ namespace Recruitment.Tests
             Assert.Equal(s1, _api.Query(c => c.ApplyForJobs.Find(apply.ApplyForJobCode).PersonalInterviewStageCode));
             var current = _api.Query(c => c.JobApplyingStages.Where(p => p.RecruitJobCode == code && p.TestResult == null).Select(p => new { p.PersonalInterviewStageCode, Details = p.JobApplyingStageDetails.Count }).Single());
             Assert.Equal((s1, 1), (current.PersonalInterviewStageCode, current.Details));
+
+            _api.Query(c => c.JobApplyingStages.Where(p => p.RecruitJobCode == code).ExecuteUpdate(p => p.SetProperty(x => x.TestResult, (byte?)2)));
+            await _client.PostAsJsonAsync("api/RecruitJobStages/UpdateForeignerJobStages", new[] { new ForeignerJobStagesDto { RecruitJobCode = code, ForeignerUserCode = u, PersonalInterviewStageCode = s2, StepNumber = 1 } }).Read<List<ForeignerJobStagesDto>>();
+            Assert.Equal(s2, _api.Query(c => c.JobApplyingStages.Single(p => p.RecruitJobCode == code && p.TestResult == null)).PersonalInterviewStageCode);
         }
 
         [Fact]

@@ -97,8 +97,11 @@ namespace DAL.Recruitment.Repositories
                 .Where(x => x.ForeignerUserCode == interviewStages.ForeignerUserCode && x.RecruitJobCode == interviewStages.RecruitJobCode && x.TestResult == null)
                 .FirstOrDefault();
 
-            _context.JobApplyingStageDetails.RemoveRange(jobStagesItem.JobApplyingStageDetails);
-            _context.JobApplyingStages.Remove(jobStagesItem);
+            if (jobStagesItem != null)
+            {
+                _context.JobApplyingStageDetails.RemoveRange(jobStagesItem.JobApplyingStageDetails);
+                _context.JobApplyingStages.Remove(jobStagesItem);
+            }
 
             PersonalInterviewStages personalInterviewStages = _context.Rec_PersonalInterviewStages
                   .Where(x => x.PersonalInterviewStageCode == currInterviewStage.PersonalInterviewStageCode).FirstOrDefault();

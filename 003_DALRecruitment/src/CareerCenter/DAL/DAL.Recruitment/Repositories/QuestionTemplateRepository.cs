@@ -151,7 +151,14 @@ namespace DAL.Recruitment.Repositories
             _context.Entry(old).CurrentValues.SetValues(entity);
             _context.Entry(old.Audit).CurrentValues.SetValues(entity.Audit);
             var ClosedAnswerEntity = _context.Rec_ClosedAnswers.Find(entityClosedAnswer.ClosedAnswerCode);
-            _context.Entry(ClosedAnswerEntity).CurrentValues.SetValues(entityClosedAnswer);
+            if (ClosedAnswerEntity == null)
+            {
+                _context.Rec_ClosedAnswers.Add(entityClosedAnswer);
+            }
+            else
+            {
+                _context.Entry(ClosedAnswerEntity).CurrentValues.SetValues(entityClosedAnswer);
+            }
             _context.Rec_QuestionTemplatePositions.RemoveRange(old.QuestionTemplatePositions.ToList());
             _context.Rec_QuestionTemplatePositions.AddRange(entity.QuestionTemplatePositions);
         }
