@@ -159,7 +159,7 @@ namespace DAL.Recruitment.Repositories
         /// <returns></returns>
         public IEnumerable<RecruitJobStages> GetAll()
         {
-            return _context.RecruitJobStagess.ToList();
+            return _context.RecruitJobStagess.Include(x => x.PersonalInterviewStagesNavigation).ToList();
         }
 
         /// <summary>
