@@ -61,7 +61,7 @@ namespace API.Recruitment.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, RecruitEmployeeDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Modification);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Update);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
@@ -78,7 +78,7 @@ namespace API.Recruitment.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] RecruitEmployeeDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Create);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Insert);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

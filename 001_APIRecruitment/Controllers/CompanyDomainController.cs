@@ -87,7 +87,7 @@ namespace API.Recruitment.Controllers
 
             , this.ActionDate
 
-            , SharedKernel.Global.FillOptions.Modify);
+            , SharedKernel.Global.FillOptions.Update);
 
             try
             {
@@ -121,7 +121,7 @@ namespace API.Recruitment.Controllers
 
                    , this.ActionDate
 
-                   , SharedKernel.Global.FillOptions.Add);
+                   , SharedKernel.Global.FillOptions.Insert);
 
             try
             {

@@ -89,7 +89,7 @@ namespace API.Recruitment.Controllers
 
                      , this.ActionDate
 
-                     , SharedKernel.Global.FillOptions.Modify);
+                     , SharedKernel.Global.FillOptions.Update);
             try
             {
                 this._appService.LogData = LogData.CreateLogData(this.IPAddress
@@ -121,7 +121,7 @@ namespace API.Recruitment.Controllers
 
                  , this.ActionDate
 
-                 , SharedKernel.Global.FillOptions.Add);
+                 , SharedKernel.Global.FillOptions.Insert);
 
             try
             {

@@ -62,7 +62,7 @@ namespace API.Recruitment.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, JobOfferParameterGroupDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ToUpdate);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Update);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
@@ -80,7 +80,7 @@ namespace API.Recruitment.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] JobOfferParameterGroupDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.ToInsert);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, FillOptions.Insert);
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

@@ -62,7 +62,7 @@ namespace API.Recruitment.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, QuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Modify);
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
                                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
@@ -78,7 +78,7 @@ namespace API.Recruitment.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody]QuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.BasicData);
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);
             try
             {
                                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
@@ -180,7 +180,7 @@ namespace API.Recruitment.Controllers
         [Route("AddClosedQuestion"), HttpPost]
         public async Task<IActionResult> AddClosedQuestion([FromBody]ClosedQuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.BasicData);            
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);            
             try
             {
                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
@@ -198,7 +198,7 @@ namespace API.Recruitment.Controllers
         [Route("EditClosedQuestion"), HttpPost]
         public async Task<IActionResult> EditClosedQuestion(ClosedQuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Modify);
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
@@ -229,7 +229,7 @@ namespace API.Recruitment.Controllers
         [Route("AddNumRangeQuestion"), HttpPost]
         public async Task<IActionResult> AddNumRangeQuestion([FromBody]NumRangeQuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.BasicData);            
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);            
             try
             {
                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
@@ -247,7 +247,7 @@ namespace API.Recruitment.Controllers
         [Route("EditNumRangeQuestion"), HttpPost]
         public async Task<IActionResult> EditNumRangeQuestion(NumRangeQuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Modify);
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
@@ -278,7 +278,7 @@ namespace API.Recruitment.Controllers
         [Route("AddDateRangeQuestion"), HttpPost]
         public async Task<IActionResult> AddDateRangeQuestion([FromBody]DateRangeQuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.BasicData);            
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);            
             try
             {
                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
@@ -296,7 +296,7 @@ namespace API.Recruitment.Controllers
         [Route("EditDateRangeQuestion"), HttpPost]
         public async Task<IActionResult> EditDateRangeQuestion(DateRangeQuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Modify);
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
@@ -326,7 +326,7 @@ namespace API.Recruitment.Controllers
         [Route("AddMultiChoiceQuestion"), HttpPost]
         public async Task<IActionResult> AddMultiChoiceQuestion([FromBody]MultiChoiceQuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.BasicData);            
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);            
             try
             {
                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
@@ -344,7 +344,7 @@ namespace API.Recruitment.Controllers
         [Route("EditMultiChoiceQuestion"), HttpPost]
         public async Task<IActionResult> EditMultiChoiceQuestion(MultiChoiceQuestionTemplateDto value)
         {
-            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Modify);
+            value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
                                 ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);

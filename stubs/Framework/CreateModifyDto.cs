@@ -6,14 +6,7 @@ namespace SharedKernel.Global
     public enum FillOptions
     {
         Insert = 1,
-        ToInsert = Insert,
-        Add = Insert,
-        Create = Insert,
-        BasicData = Insert,
-        Update = 2,
-        ToUpdate = Update,
-        Modify = Update,
-        Modification = Update
+        Update = 2
     }
 }
 
