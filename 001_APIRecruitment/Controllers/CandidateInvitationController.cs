@@ -35,7 +35,7 @@ namespace API.Recruitment.Controllers
             return this.Ok(Result);
         }
         #region Search
-        [DALTATOPermissionAction(5064)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CandidateInvitationView)]
         [Route("GetCandidateInvitationSearch")]
         [HttpPost]
         public async Task<IActionResult> GetCandidateInvitationSearch(CandidateApplyingStagesSearch search)
@@ -58,7 +58,7 @@ namespace API.Recruitment.Controllers
         #endregion
 
         #region GetSendInvitation
-        [DALTATOPermissionAction(5066)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.SendCandidateInvitation)]
         [Route("GetSendInvitation")]
         [HttpGet]
         public async Task<IActionResult> GetSendInvitation(int jobApplyingStageCode, int personalInterviewStageCode, int userCode)
@@ -87,7 +87,7 @@ namespace API.Recruitment.Controllers
         #endregion
 
         #region PostSendInvitation
-        [DALTATOPermissionAction(5066)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.SendCandidateInvitation)]
         [Route("PostSendInvitation")]
         [HttpPost]
         public async Task<IActionResult> PostSendInvitation(JobApplyingStageDetailDto model)
@@ -123,7 +123,7 @@ namespace API.Recruitment.Controllers
 
         #region Job Offer
         #region Search
-        [DALTATOPermissionAction(5072)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferView)]
         [Route("GetCandidatesForJobOffer")]
         [HttpPost]
         public async Task<IActionResult> GetCandidatesForJobOffer(RecruitJobCandidatesSearchDto search)
@@ -147,7 +147,7 @@ namespace API.Recruitment.Controllers
 
         #region GetJobOffer
 
-        [DALTATOPermissionAction(5072)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferView)]
         [Route("GetJobOffer")]
         [HttpGet]
         public async Task<IActionResult> GetJobOffer(int recruitJobCode, int foreignerUserCode)
@@ -240,7 +240,7 @@ namespace API.Recruitment.Controllers
 
         }
 
-        [DALTATOPermissionAction(5074)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferAdd)]
         [Route("SaveJobOffer")]
         [HttpPost]
         public async Task<IActionResult> SaveJobOffer(JobOfferDto value)
@@ -282,7 +282,7 @@ namespace API.Recruitment.Controllers
 
         }
 
-        [DALTATOPermissionAction(5074)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferAdd)]
         [Route("CancelJobOffer/{id}")]
         [HttpDelete]
         public async Task<IActionResult> CancelJobOffer(int id)
@@ -305,7 +305,7 @@ namespace API.Recruitment.Controllers
 
         #region Candidate Hiring
         #region Search
-        [DALTATOPermissionAction(5076)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.HireCandidatesView)]
         [Route("GetCandidatesForHire")]
         [HttpPost]
         public async Task<IActionResult>
@@ -375,7 +375,7 @@ namespace API.Recruitment.Controllers
 
         }
 
-        [DALTATOPermissionAction(5079)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.HireCandidatesSave)]
         [Route("SaveHiringDetails")]
         [HttpPost]
         public async Task<IActionResult> SaveHiringDetails(HiringDetailsDto value)
@@ -397,7 +397,7 @@ namespace API.Recruitment.Controllers
 
         }
 
-        [DALTATOPermissionAction(5121)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.HireCandidatesPending)]
         [Route("UpdateCandidateIsHired")]
         [HttpPost]
         public async Task<IActionResult>
@@ -420,7 +420,7 @@ namespace API.Recruitment.Controllers
         }
         #endregion
 
-        [DALTATOPermissionAction(5100)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.StatusOfCandidatesView)]
         [Route("GetCandidatesAppliedJobsByRecJob")]
         [HttpPost]
         public async Task<IActionResult>

@@ -3,6 +3,7 @@ namespace API.Recruitment.Controllers
     using System;
     using System.Threading.Tasks;
     using BLL.Recruitment._IAppServices;
+    using DAL.Recruitment;
     using DAL.Recruitment.Models;
     using Microsoft.AspNetCore.Mvc;
     using Microsoft.Extensions.Configuration;
@@ -23,7 +24,7 @@ namespace API.Recruitment.Controllers
         }
 
         #region Search
-        [DALTATOPermissionAction(5100)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.StatusOfCandidatesView)]
         [Route("GetCandidatesAppliedJobsByRecJob")]
         [HttpPost]
         public async Task<IActionResult>

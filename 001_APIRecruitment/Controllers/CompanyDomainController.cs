@@ -34,7 +34,7 @@ namespace API.Recruitment.Controllers
         /// </summary>
         /// <returns> return CompanyDomainDto </returns>
         /// 
-        [DALTATOPermissionAction(5018)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanyDomainView)]
         [HttpGet]
         public async Task<IActionResult> GetCompanyDomains()
         {
@@ -55,7 +55,7 @@ namespace API.Recruitment.Controllers
 
         #endregion
         #region Get
-        [DALTATOPermissionAction(5020)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanyDomainEdit)]
         // GET: api/CompanyDomain/5  
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
@@ -77,7 +77,7 @@ namespace API.Recruitment.Controllers
         }
         #endregion
         #region Put
-        [DALTATOPermissionAction(5020, 5022)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanyDomainEdit, (int)RecruitmentPrivileges.CompanyDomainSave)]
         // PUT: api/CompanyDomain/5
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, CompanyDomainDto value)
@@ -110,7 +110,7 @@ namespace API.Recruitment.Controllers
         #endregion
 
         #region  Post
-        [DALTATOPermissionAction(5019, 5022)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanyDomainAdd, (int)RecruitmentPrivileges.CompanyDomainSave)]
         // POST: api/CompanyDomain
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] CompanyDomainDto value)
@@ -145,7 +145,7 @@ namespace API.Recruitment.Controllers
         #endregion
 
         #region  Delete
-        [DALTATOPermissionAction(5021)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanyDomainDelete)]
         // DELETE: api/CompanyDomain/5
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
@@ -171,7 +171,7 @@ namespace API.Recruitment.Controllers
         #endregion
 
         #region Search
-        [DALTATOPermissionAction(5018)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanyDomainView)]
         [Route("GetCompanyDomainSearch")]
         [HttpPost]
         public async Task<IActionResult> GetCompanyDomainSearch(QuickSearchDto search)

@@ -34,7 +34,7 @@ namespace API.Recruitment.Controllers
         /// </summary>
         /// <returns> return ListCompanySizeDto </returns>
         /// 
-        [DALTATOPermissionAction(5024)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanySizeView)]
         [HttpGet]
         public async Task<IActionResult> GetCompanySizes()
         {
@@ -55,7 +55,7 @@ namespace API.Recruitment.Controllers
 
         #endregion
         #region Get
-        [DALTATOPermissionAction(5026)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanySizeEdit)]
         // GET: api/CompanySize/5  
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
@@ -78,7 +78,7 @@ namespace API.Recruitment.Controllers
         }
         #endregion
         #region Put
-        [DALTATOPermissionAction(5026, 5028)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanySizeEdit, (int)RecruitmentPrivileges.CompanySizeSave)]
         // PUT: api/CompanySize/5
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, CompanySizeDto value)
@@ -111,7 +111,7 @@ namespace API.Recruitment.Controllers
         #endregion
 
         #region  Post
-        [DALTATOPermissionAction(5025, 5028)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanySizeAdd, (int)RecruitmentPrivileges.CompanySizeSave)]
         // POST: api/CompanySize
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] CompanySizeDto value)
@@ -145,7 +145,7 @@ namespace API.Recruitment.Controllers
         #endregion
 
         #region  Delete
-        [DALTATOPermissionAction(5027)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanySizeDelete)]
         // DELETE: api/CompanySize/5
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
@@ -174,7 +174,7 @@ namespace API.Recruitment.Controllers
         #endregion
 
         #region GetCompanySizeSearch
-        [DALTATOPermissionAction(5024)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.CompanySizeView)]
         [Route("GetCompanySizeSearch")]
         [HttpPost]
         public async Task<IActionResult>

@@ -31,7 +31,7 @@ namespace API.Recruitment.Controllers
         /// <para>PARAM_META:[true,null]</para>
         /// </summary>
 
-        [DALTATOPermissionAction(5003)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobCategoryView)]
         [HttpGet]
         public async Task<IActionResult> GetJobCategory()
         {
@@ -46,7 +46,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5005)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobCategoryEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -62,7 +62,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5005,5007)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobCategoryEdit, (int)RecruitmentPrivileges.JobCategorySave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, JobCategoryDto value)
         {
@@ -79,7 +79,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5005, 5007)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobCategoryEdit, (int)RecruitmentPrivileges.JobCategorySave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] JobCategoryDto value)
         {
@@ -96,7 +96,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5006)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobCategoryDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -115,7 +115,7 @@ namespace API.Recruitment.Controllers
         /// <summary>
         /// <para>PARAM_META:[props]{"nameof" : "useInYears", "persianTitle" : "مقدار سال", "columnName" : "UseInYears", "dataType" : "int", "isRequired" : "false", "decimalPoint" : "0"}</para>
         /// </summary>
-        [DALTATOPermissionAction(5003)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobCategoryView)]
         [Route("GetJobCategorySearch")]
         [HttpPost()]
         public async Task<IActionResult> GetJobCategorySearch(QuickSearchDto search)

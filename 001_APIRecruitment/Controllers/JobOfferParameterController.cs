@@ -30,7 +30,7 @@ namespace API.Recruitment.Controllers
         /// <summary>
         /// <para>PARAM_META:[true,null]</para>
         /// </summary>
-        [DALTATOPermissionAction(5081)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParametersView)]
         [HttpGet]
         public async Task<IActionResult> GetJobOfferParameter()
         {
@@ -45,7 +45,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5083)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParametersEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -61,7 +61,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5083)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParametersEdit)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, JobOfferParameterDto value)
         {
@@ -80,7 +80,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5082)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParametersAdd)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] JobOfferParameterDto value)
         {
@@ -98,7 +98,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5085)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParametersDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -118,7 +118,7 @@ namespace API.Recruitment.Controllers
         /// <para>PARAM_META:[props]{"nameof" : "orderNo", "persianTitle" : "شماره ترتیب", "columnName" : "OrderNo", "dataType" : "int", "isRequired" : "false", "decimalPoint" : "0"}</para>
         /// <para>PARAM_META:[props]{"nameof" : "isObjectionCountInc", "persianTitle" : "مشمول افزایش تعداد اعتراض", "columnName" : "IsObjectionCountInc", "dataType" : "bool", "isRequired" : "false", "decimalPoint" : "0"}</para>
         /// </summary>
-        [DALTATOPermissionAction(5081)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParametersView)]
         [Route("GetJobOfferParameterSearch")]
         [HttpPost()]
         public async Task<IActionResult> GetJobOfferParameterSearch(QuickSearchDto search)
@@ -152,7 +152,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5147)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParametersSortingView)]
         [Route("SortingJobGroupParameter_Read")]
         [HttpPost()]
         public async Task<IActionResult> SortingJobGroupParameter_Read(SearchSortingJobOfferParameterGroup searchSortingJobOfferParameterGroup)
@@ -169,7 +169,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5148)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParametersSortingSave)]
         [Route("UpdateSorting")]
         [HttpPost()]
         public async Task<IActionResult> UpdateSorting([FromBody]System.Collections.Generic.List<JobOfferParameterDto> lstJobOfferParameter)

@@ -42,7 +42,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5125)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParameterGroupsEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -58,7 +58,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5125)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParameterGroupsEdit)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, JobOfferParameterGroupDto value)
         {
@@ -76,7 +76,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5124)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParameterGroupsAdd)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] JobOfferParameterGroupDto value)
         {
@@ -93,7 +93,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5126)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParameterGroupsDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -115,7 +115,7 @@ namespace API.Recruitment.Controllers
         /// <para>PARAM_META:[props]{"nameof" : "orderNo", "persianTitle" : "شماره ترتیب", "columnName" : "OrderNo", "dataType" : "int", "isRequired" : "false", "decimalPoint" : "0"}</para>
         /// <para>PARAM_META:[props]{"nameof" : "isSystematic", "persianTitle" : "سیستمی", "columnName" : "IsSystematic", "dataType" : "bool", "isRequired" : "false", "decimalPoint" : "0"}</para>
         /// </summary>
-        [DALTATOPermissionAction(5123)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobOfferParameterGroupsView)]
         [Route("GetJobOfferParameterGroupSearch")]
         [HttpPost()]
         public async Task<IActionResult> GetJobOfferParameterGroupSearch(QuickSearchDto search)

@@ -31,7 +31,7 @@ namespace API.Recruitment.Controllers
         /// <para>PARAM_META:[true,null]</para>
         /// </summary>
 
-        [DALTATOPermissionAction(5088)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobRolesView)]
         [HttpGet]
         public async Task<IActionResult> GetJobRole()
         {
@@ -46,7 +46,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5090)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobRolesEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -62,7 +62,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5090, 5091)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobRolesEdit, (int)RecruitmentPrivileges.JobRolesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, JobRoleDto value)
         {
@@ -80,7 +80,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5089, 5091)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobRolesAdd, (int)RecruitmentPrivileges.JobRolesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] JobRoleDto value)
         {
@@ -97,7 +97,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5092)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobRolesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -116,7 +116,7 @@ namespace API.Recruitment.Controllers
         /// <summary>
         /// <para>PARAM_META:[props]{"nameof" : "isOrganizational", "persianTitle" : "سازمانی", "columnName" : "IsOrganizational", "dataType" : "bool", "isRequired" : "false", "decimalPoint" : "0"}</para>
         /// </summary>
-        [DALTATOPermissionAction(5088)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobRolesView)]
         [Route("GetJobRoleSearch")]
         [HttpPost()]
         public async Task<IActionResult> GetJobRoleSearch(QuickSearchDto search)

@@ -31,7 +31,7 @@ namespace API.Recruitment.Controllers
         /// <para>PARAM_META:[true,null]</para>
         /// </summary>
 
-        [DALTATOPermissionAction(5094)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobTypesView)]
         [HttpGet]
         public async Task<IActionResult> GetJobType()
         {
@@ -46,7 +46,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5096)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobTypesEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -62,7 +62,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5096, 5097)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobTypesEdit, (int)RecruitmentPrivileges.JobTypesSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, JobTypeDto value)
         {
@@ -80,7 +80,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(5095, 5097)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobTypesAdd, (int)RecruitmentPrivileges.JobTypesSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] JobTypeDto value)
         {
@@ -97,7 +97,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(5098)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobTypesDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -119,7 +119,7 @@ namespace API.Recruitment.Controllers
         /// <para>PARAM_META:[props]{"nameof" : "hourOfAdvertisement", "persianTitle" : "ساعت آگهی", "columnName" : "HourOfAdvertisement", "dataType" : "int", "isRequired" : "false", "decimalPoint" : "0"}</para>
         /// <para>PARAM_META:[props]{"nameof" : "itemsCount", "persianTitle" : "تعداد آیتم مجاز برای سفارش", "columnName" : "ItemsCount", "dataType" : "int", "isRequired" : "false", "decimalPoint" : "0"}</para>
         /// </summary>
-        [DALTATOPermissionAction(5094)]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.JobTypesView)]
         [Route("GetJobTypeSearch")]
         [HttpPost()]
         public async Task<IActionResult> GetJobTypeSearch(QuickSearchDto search)

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using BLL.Recruitment._IAppServices;
+using DAL.Recruitment;
 using DAL.Recruitment.Models;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
@@ -38,7 +39,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] {5054})]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.RecruitJobCandidatesView)]
         [Route("Candidates_Read")]
         [HttpPost]
         public async Task<IActionResult> Candidates_Read(RecruitJobCandidatesSearchDto search)
@@ -147,7 +148,7 @@ namespace API.Recruitment.Controllers
         }
 
 
-        [DALTATOPermissionAction(new[] {5056})]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.RecruitJobCandidateSave)]
         [HttpPost("SentEmailRecruitEvaluation")]
         public async Task<IActionResult> SentEmailRecruitEvaluation(int foreignerUserCode, int applyForJobCode,
             byte? generalTypeCode, int evaluationStatus)

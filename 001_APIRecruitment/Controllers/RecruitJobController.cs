@@ -26,7 +26,7 @@ namespace API.Recruitment.Controllers
             _appService = appService;
         }
 
-        [DALTATOPermissionAction(new[] {5042})]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.RecruitJobView)]
         [HttpGet]
         public async Task<IActionResult> GetRecruitJob()
         {
@@ -42,7 +42,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] {5044})]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.RecruitJobEdit)]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -58,7 +58,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] {5044, 5046})]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.RecruitJobEdit, (int)RecruitmentPrivileges.RecruitJobSave)]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, RecruitJobDto value)
         {
@@ -76,7 +76,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] {5043, 5046})]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.RecruitJobAdd, (int)RecruitmentPrivileges.RecruitJobSave)]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] RecruitJobDto value)
         {
@@ -94,7 +94,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] {5045})]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.RecruitJobDelete)]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -111,7 +111,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] {5042})]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.RecruitJobView)]
         [Route("GetRecruitJobSearch"), HttpPost]
         public async Task<IActionResult> GetRecruitJobSearch(RecruitJobSearch search)
         {
@@ -204,7 +204,7 @@ namespace API.Recruitment.Controllers
             }
         }
 
-        [DALTATOPermissionAction(new[] {5134})]
+        [DALTATOPermissionAction((int)RecruitmentPrivileges.FieldsOnlineRecruitJobSave)]
         [Route("SaveFieldsDisplayOnline"), HttpPost]
         public async Task<IActionResult> SaveFieldsDisplayOnline(List<RecruitJobOnlineColumnDto> lstRecruitJobOnlineColumn)
         {
