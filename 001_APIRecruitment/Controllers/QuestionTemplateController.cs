@@ -13,7 +13,7 @@ using System.Net;
 using System.Threading.Tasks;
 using DALTATO.ExtensionMethods.Paging;
 using Microsoft.AspNetCore.Http;
-using DALTATO.ExtensionMethods.DateUtiliy;
+using DALTATO.DateUtilities;
 
 namespace API.Recruitment.Controllers
 {
@@ -65,7 +65,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
-                                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.Save(value, id);
                 return GetOk(value);
             }
@@ -81,7 +81,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);
             try
             {
-                                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.Save(value, 0);
                 return GetOk(value);
             }
@@ -97,7 +97,7 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.Remove(id);
                 return GetOk(HttpStatusCode.OK);
             }
@@ -183,7 +183,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);            
             try
             {
-                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.AddClosedQuestion(value);
                 return GetOk(value);
             }
@@ -201,7 +201,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
-                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.EditClosedQuestion(value, value.QuestionTemplateCode.GetValueOrDefault());
                 return GetOk(value);
             }
@@ -232,7 +232,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);            
             try
             {
-                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.AddNumRangeQuestion(value);
                 return GetOk(value);
             }
@@ -250,7 +250,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
-                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.EditNumRangeQuestion(value);
                 return GetOk(value);
             }
@@ -281,7 +281,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);            
             try
             {
-                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.AddDateRangeQuestion(value);
                 return GetOk(value);
             }
@@ -299,7 +299,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
-                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.EditDateRangeQuestion(value);
                 return GetOk(value);
             }
@@ -329,7 +329,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Insert);            
             try
             {
-                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.AddMultiChoiceQuestion(value);
                 return GetOk(value);
             }
@@ -347,7 +347,7 @@ namespace API.Recruitment.Controllers
             value.Audit = CreateFactory(this.ActionBy, this.ActionDate, FillOptions.Update);
             try
             {
-                                ((ILogData)_appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                _appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 _appService.EditMultiChoiceQuestion(value);
                 return GetOk(value);
             }

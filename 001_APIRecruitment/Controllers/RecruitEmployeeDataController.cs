@@ -11,7 +11,7 @@ using DALTATO.ApiCoreBase;
 using DALTATO.Integration;
 using static SharedKernel.Global.Dto.CreateModifyDto;
 using System.Threading.Tasks;
-using DALTATO.ExtensionMethods.DateUtiliy;
+using DALTATO.DateUtilities;
 
 namespace API.Recruitment.Controllers
 {
@@ -42,8 +42,8 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                var uu = appService.GetRecruitEmployeeContacts(employeeCode);
-                return Ok(uu);
+                var contacts = appService.GetRecruitEmployeeContacts(employeeCode);
+                return Ok(contacts);
             }
             catch (Exception ex)
             {
@@ -56,8 +56,8 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                var uu = appService.GetRecruitEmployeeReferences(employeeCode);
-                return Ok(uu);
+                var references = appService.GetRecruitEmployeeReferences(employeeCode);
+                return Ok(references);
             }
             catch (Exception ex)
             {
@@ -70,8 +70,8 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                var uu = appService.GetRecruitEmployeeExperiances(employeeCode);
-                return Ok(uu);
+                var experiences = appService.GetRecruitEmployeeExperiances(employeeCode);
+                return Ok(experiences);
             }
             catch (Exception ex)
             {
@@ -84,8 +84,8 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                var uu = appService.GetRecruitEmployeeEducations(employeeCode);
-                return Ok(uu);
+                var educations = appService.GetRecruitEmployeeEducations(employeeCode);
+                return Ok(educations);
             }
             catch (Exception ex)
             {
@@ -98,8 +98,8 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                var uu = appService.GetRecruitEmployeeSkills(employeeCode);
-                return Ok(uu);
+                var skills = appService.GetRecruitEmployeeSkills(employeeCode);
+                return Ok(skills);
             }
             catch (Exception ex)
             {
@@ -112,8 +112,8 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                var uu = appService.GetRecruitEmployeeTrainings(employeeCode);
-                return Ok(uu);
+                var trainings = appService.GetRecruitEmployeeTrainings(employeeCode);
+                return Ok(trainings);
             }
             catch (Exception ex)
             {
@@ -126,8 +126,8 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                var uu = appService.GetRecruitEmployeeCertificates(employeeCode);
-                return Ok(uu);
+                var certificates = appService.GetRecruitEmployeeCertificates(employeeCode);
+                return Ok(certificates);
             }
             catch (Exception ex)
             {
@@ -140,7 +140,7 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                                ((ILogData)appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 appService.EditForeignerUser(value, id);
                 return GetOk(value);
             }
@@ -157,7 +157,7 @@ namespace API.Recruitment.Controllers
         {
             try
             {
-                                ((ILogData)appService).LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
+                                appService.LogData = LogData.CreateLogData(this.IPAddress, this.ActionBy, this.MenuCode, this.WinUserName, this.IsAuditingDataEnabled);
                 appService.ForgotPassword(value);
                 return GetOk(value);
             }

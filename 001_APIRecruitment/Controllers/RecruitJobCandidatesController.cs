@@ -134,11 +134,11 @@ namespace API.Recruitment.Controllers
 
 
         [HttpGet("GetCandidateName")]
-        public async Task<IActionResult> GetCandidateName(int recruitJobCode)
+        public async Task<IActionResult> GetCandidateName([FromQuery(Name = "recruitJobCode")] int foreignerUserCode)
         {
             try
             {
-                var result = _appService.GetCandidateName(recruitJobCode);
+                var result = _appService.GetCandidateName(foreignerUserCode);
                 return GetOk(result);
             }
             catch (Exception ex)

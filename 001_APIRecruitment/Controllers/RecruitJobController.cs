@@ -212,7 +212,7 @@ namespace API.Recruitment.Controllers
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName,
                     IsAuditingDataEnabled);
-                var result = _appService.SaveFieldsDisplayOnline(lstRecruitJobOnlineColumn);
+                _appService.SaveFieldsDisplayOnline(lstRecruitJobOnlineColumn);
                 return GetOk(lstRecruitJobOnlineColumn);
             }
             catch (Exception ex)

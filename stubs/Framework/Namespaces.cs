@@ -1,11 +1,4 @@
 // Stand-in for framework namespaces that files import without calling anything in them.
-namespace DALTATO.ExtensionMethods.DateUtiliy
-{
-    internal static class DateUtiliyNamespace
-    {
-    }
-}
-
 namespace DALTATO.ExtensionMethods.Entities
 {
     internal static class EntitiesNamespace
