@@ -138,11 +138,11 @@ namespace DAL.Recruitment
                 LogDataModel logData = new LogDataModel();
 
 
-                AuditingDataRepository _auditingDataRepository = new AuditingDataRepository(LoggingConnectionString);
+                AuditingDataRepository auditingDataRepository = new AuditingDataRepository(LoggingConnectionString);
 
-                _auditingDataRepository.CopyObject<LogDataModel>(LogData, ref logData);
+                auditingDataRepository.CopyObject<LogDataModel>(LogData, ref logData);
 
-                return _auditingDataRepository.GetLogEntries(auditableEntries, logData);
+                return auditingDataRepository.GetLogEntries(auditableEntries, logData);
 
             }
             catch (System.Exception)
@@ -157,9 +157,9 @@ namespace DAL.Recruitment
         {
             try
             {
-                AuditingDataRepository _auditingDataRepository = new AuditingDataRepository(LoggingConnectionString);
+                AuditingDataRepository auditingDataRepository = new AuditingDataRepository(LoggingConnectionString);
 
-                _auditingDataRepository.Log(logEntries);
+                auditingDataRepository.Log(logEntries);
 
             }
             catch (Exception)

@@ -371,7 +371,7 @@ namespace BLL.Recruitment.AppServices
         public IList<RecruitJobQuestionWithNavDto> GetLstRecruitJobQuestion(int recruitJobCode)
         {
             var lst = _unitOfWork.RecruitJobQuestionRepository.GetLstRecruitJobQuestion(recruitJobCode).ToList();
-            lst.ForEach(x=>_unitOfWork.RecruitJobAnswerRepository.GetQuestionTemplate(x));
+            lst.ForEach(x=>_unitOfWork.RecruitJobAnswerRepository.LoadQuestionTemplate(x));
 
             return lst.Select(p => new RecruitJobQuestionWithNavDto
             {

@@ -57,8 +57,8 @@ namespace BLL.Recruitment.AppServices
                     IsActive = s.IsActive,
                     RecruitResponsibleInterview = s.RecruitResponsibleInterview,
                     SecurityGroupName = HeaderDataProperties.CurrentLanguage == Languages.English ?
-                    _unitOfWork.CommonRepo.GetSecurityGroups(s.SecurityGroupCode).Name :
-                    _unitOfWork.CommonRepo.GetSecurityGroups(s.SecurityGroupCode).Arabic_Name
+                    _unitOfWork.CommonRepo.GetSecurityGroup(s.SecurityGroupCode).Name :
+                    _unitOfWork.CommonRepo.GetSecurityGroup(s.SecurityGroupCode).Arabic_Name
                 })
                 .ToPagingResult(securityUserSearchDto.PagingRequest);
         }

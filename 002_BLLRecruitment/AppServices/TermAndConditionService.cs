@@ -25,7 +25,7 @@ namespace BLL.Recruitment.AppServices
 
         public TermAndConditionDto GetTermAndCondition()
         {
-            var TermAndCondition = _unitOfWork.TermAndConditionRepository.GetAllQueryab();
+            var TermAndCondition = _unitOfWork.TermAndConditionRepository.GetRecruitmentTermAndCondition();
             if (TermAndCondition != null)
             {
                 return _mapper.Map<TermAndConditionDto>(TermAndCondition);

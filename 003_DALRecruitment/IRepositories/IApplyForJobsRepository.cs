@@ -18,8 +18,8 @@ namespace DAL.Recruitment.IRepositories
         void Add(ApplyForJob entity);
         void Edit(int id, ApplyForJob entity);
         void Remove(ApplyForJob entity);
-        void UpdateEvaluationStatus(ApplyForJob lstRecruitJobCandidates, DateTime currentDate, string currentDateHijri, int userCode);
-        List<ApplyForJob> GetApplyForJobLstByIdZ(List<int?> idz);
+        void UpdateEvaluationStatus(ApplyForJob applyForJob, DateTime currentDate, string currentDateHijri, int userCode);
+        List<ApplyForJob> GetApplyForJobListByCodes(List<int?> applyForJobCodes);
         void UpdateCandidateSendEmailEvalStatus(int applyForJobCode, bool sendEmailEvalStatus);
         int GetMaxJobOfferCode(int recruitJobCode, int foreignerUserCode);
         List<ApplyForJob> GetApplyForJobListByRecruitJobCode(int recruitJobCode);

@@ -12,6 +12,6 @@ namespace DAL.Recruitment.IRepositories
 
         IQueryable<DAL.Recruitment.Entities.Employee> GetEmployees();
 
-        SecurityGroup GetSecurityGroups(int securityGroupCode);
+        SecurityGroup GetSecurityGroup(int securityGroupCode);
     }
 }

@@ -8,6 +8,6 @@ namespace DAL.Recruitment.IRepositories
     {
         IEnumerable<EvaluationParameter> GetAll();
 
-        EvaluationParameter GetById(int safeCode);
+        EvaluationParameter GetById(int evaluationParameterCode);
     }
 }

@@ -9,6 +9,6 @@ namespace DAL.Recruitment.IRepositories
     {
         List<RecruitJobAnswer> GetLstRecruitJobAnswer(int foreignerUserCode, int recruitJobCode);
         List<RecruitJobAnswer> GetRecruitJobAnswersForUser(int recruitJobCode, int userCode);
-        void GetQuestionTemplate(RecruitJobQuestion entities);
+        void LoadQuestionTemplate(RecruitJobQuestion recruitJobQuestion);
     }
 }

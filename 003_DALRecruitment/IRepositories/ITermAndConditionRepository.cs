@@ -5,7 +5,7 @@ namespace DAL.Recruitment.IRepositories
 {
     public interface ITermAndConditionRepository<TermAndCondition> : IDisposable, IDomainRepository<TermAndCondition>
     {
-        TermAndCondition GetAllQueryab();
+        TermAndCondition GetRecruitmentTermAndCondition();
         void Add(TermAndCondition entity);
         void Edit(TermAndCondition entity);
         void SetAllApproveTermsAndConditionsToFalse();

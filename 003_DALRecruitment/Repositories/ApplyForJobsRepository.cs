@@ -74,9 +74,9 @@ namespace DAL.Recruitment.Repositories
             _context.SaveChanges();
         }
 
-        public List<ApplyForJob> GetApplyForJobLstByIdZ(List<int?> idz)
+        public List<ApplyForJob> GetApplyForJobListByCodes(List<int?> applyForJobCodes)
         {
-            return _context.ApplyForJobs.Where(p => idz.Contains(p.ApplyForJobCode)).ToList();
+            return _context.ApplyForJobs.Where(p => applyForJobCodes.Contains(p.ApplyForJobCode)).ToList();
         }
 
         public void UpdateCandidateSendEmailEvalStatus(int applyForJobCode, bool sendEmailEvalStatus)
@@ -103,7 +103,7 @@ namespace DAL.Recruitment.Repositories
 
         public bool IsRecJobInApplyStages(int recruitJobCode)
         {
-            return _context.ApplyForJobs.Any(p => p.RecruitJobCode == recruitJobCode && p.EvaluationStatus == 1);
+            return _context.ApplyForJobs.Any(p => p.RecruitJobCode == recruitJobCode && p.EvaluationStatus == (byte)EvaluationStatus.Accept);
         }
 
         public bool IsRecJobInOffers(int recruitJobCode)

@@ -50,10 +50,10 @@ namespace DAL.Recruitment.Repositories
         }
         public void SaveInterviewResult(JobApplyingStageDetail interviewResult, List<JobApplyingStageFiles> jobApplyingStageFiles)
         {
-            var _interviewResult = _context.JobApplyingStageDetails.Include(p => p.JobApplyingStageEvaluations).Single(p => p.JobApplyingStageDetailCode == interviewResult.JobApplyingStageDetailCode);
-            _context.Entry(_interviewResult).CurrentValues.SetValues(interviewResult);
+            var storedInterviewResult = _context.JobApplyingStageDetails.Include(p => p.JobApplyingStageEvaluations).Single(p => p.JobApplyingStageDetailCode == interviewResult.JobApplyingStageDetailCode);
+            _context.Entry(storedInterviewResult).CurrentValues.SetValues(interviewResult);
 
-            _context.JobApplyingStageEvaluations.RemoveRange(_interviewResult.JobApplyingStageEvaluations);
+            _context.JobApplyingStageEvaluations.RemoveRange(storedInterviewResult.JobApplyingStageEvaluations);
             // Update files
             var oldFiles = _context.JobApplyingStageFiles.Where(p => p.JobApplyingStageCode == interviewResult.JobApplyingStageCode);
             _context.JobApplyingStageFiles.RemoveRange(oldFiles);
@@ -65,20 +65,20 @@ namespace DAL.Recruitment.Repositories
             // Add evaluation criteria
             foreach (JobApplyingStageEvaluation criteriaItem in interviewResult.JobApplyingStageEvaluations)
             {
-                _interviewResult.JobApplyingStageEvaluations.Add(criteriaItem);
+                storedInterviewResult.JobApplyingStageEvaluations.Add(criteriaItem);
             }
 
             _context.ChangeTracker.DetectChanges();
 
-            if (_interviewResult.ResultStatus != (byte)InterviewResultStatus.NoResult)
+            if (storedInterviewResult.ResultStatus != (byte)InterviewResultStatus.NoResult)
             {
                 var jobApplyingStage = _context.JobApplyingStages.Single(p => p.JobApplyingStageCode == interviewResult.JobApplyingStageCode);
-                jobApplyingStage.TestResult = _interviewResult.ResultStatus;//ResultStatus
+                jobApplyingStage.TestResult = storedInterviewResult.ResultStatus;//ResultStatus
                 _context.Entry(jobApplyingStage).State = EntityState.Modified;                
 
                 //Job
                 var applyForJob = _context.ApplyForJobs.Single(p => p.ForeignerUserCode == jobApplyingStage.ForeignerUserCode && p.RecruitJobCode == jobApplyingStage.RecruitJobCode);
-                if (_interviewResult.ResultStatus == (byte)InterviewResultStatus.Accepted)
+                if (storedInterviewResult.ResultStatus == (byte)InterviewResultStatus.Accepted)
                 {
                     int currentStepNumber = _context.ForeignerJobStages.Where(p => p.PersonalInterviewStageCode == jobApplyingStage.PersonalInterviewStageCode && p.RecruitJobCode == jobApplyingStage.RecruitJobCode && p.ForeignerUserCode == jobApplyingStage.ForeignerUserCode).Select(p => p.StepNumber).FirstOrDefault();
                     int nextInterviewStageCode = _context.ForeignerJobStages.Where(p => p.RecruitJobCode == jobApplyingStage.RecruitJobCode
@@ -87,7 +87,7 @@ namespace DAL.Recruitment.Repositories
                     if (nextInterviewStageCode > 0)
                     {
                         bool sendInvetation = _context.Rec_PersonalInterviewStages.Where(p => p.PersonalInterviewStageCode == nextInterviewStageCode).Single().NeedInvatition;
-                        var _jobApplyingStage = new JobApplyingStages
+                        var nextJobApplyingStage = new JobApplyingStages
                         {
                             RecruitJobCode = jobApplyingStage.RecruitJobCode,
                             PersonalInterviewStageCode = nextInterviewStageCode,
@@ -96,9 +96,9 @@ namespace DAL.Recruitment.Repositories
                         };
 
                         if (!sendInvetation)
-                            _jobApplyingStage.JobApplyingStageDetails.Add(new JobApplyingStageDetail() { CreatedBy = interviewResult.ModifiedBy ?? 0, CreationDate = interviewResult.ModificationDate.GetValueOrDefault(), CreationDateHijri = interviewResult.ModificationDateHijri });
+                            nextJobApplyingStage.JobApplyingStageDetails.Add(new JobApplyingStageDetail() { CreatedBy = interviewResult.ModifiedBy ?? 0, CreationDate = interviewResult.ModificationDate.GetValueOrDefault(), CreationDateHijri = interviewResult.ModificationDateHijri });
 
-                        _context.JobApplyingStages.Add(_jobApplyingStage);//Add new Job Stage
+                        _context.JobApplyingStages.Add(nextJobApplyingStage);//Add new Job Stage
                         applyForJob.PersonalInterviewStageCode = nextInterviewStageCode;
                     }
                     else
@@ -106,7 +106,7 @@ namespace DAL.Recruitment.Repositories
                         applyForJob.PassedStages = (byte)PassedStages.Passed;//Last stage so passed
                     }
                 }
-                else if (_interviewResult.ResultStatus == (byte)InterviewResultStatus.Rejected)
+                else if (storedInterviewResult.ResultStatus == (byte)InterviewResultStatus.Rejected)
                 {
                     applyForJob.PassedStages = (byte)PassedStages.NotPassed;
                 }

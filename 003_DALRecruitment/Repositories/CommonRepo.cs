@@ -52,7 +52,7 @@ namespace DAL.Recruitment.Repositories
 			return _context.Employees.AsQueryable();
 		}
 
-		public SecurityGroup GetSecurityGroups(int securityGroupCode)
+		public SecurityGroup GetSecurityGroup(int securityGroupCode)
 		{
 			return _context.SecurityGroup.
 				Where(g => g.SecurityGroupCode == securityGroupCode).

@@ -38,8 +38,8 @@ namespace DAL.Recruitment.Repositories
 
         public void Edit(EvaluationParameter entity)
         {
-            var setting = _context.Rec_EvaluationParameters.SingleOrDefault(c => c.EvaluationParameterCode == entity.EvaluationParameterCode);
-            _context.Entry(setting).CurrentValues.SetValues(entity);
+            var storedParameter = _context.Rec_EvaluationParameters.SingleOrDefault(c => c.EvaluationParameterCode == entity.EvaluationParameterCode);
+            _context.Entry(storedParameter).CurrentValues.SetValues(entity);
         }
 
         public IEnumerable<EvaluationParameter> GetAll()
@@ -47,9 +47,9 @@ namespace DAL.Recruitment.Repositories
             return _context.Rec_EvaluationParameters.ToList();
         }
 
-        public EvaluationParameter? GetById(int safeCode)
+        public EvaluationParameter? GetById(int evaluationParameterCode)
         {
-            return _context.Rec_EvaluationParameters.FirstOrDefault(x => x.EvaluationParameterCode == safeCode);
+            return _context.Rec_EvaluationParameters.FirstOrDefault(x => x.EvaluationParameterCode == evaluationParameterCode);
         }
 
         public void Remove(EvaluationParameter entity)

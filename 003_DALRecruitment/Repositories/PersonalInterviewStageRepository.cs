@@ -69,7 +69,7 @@ namespace DAL.Recruitment.Repositories
         {
 
             return _context.Rec_PersonalInterviewStages.Where(p => p.PersonalInterviewStageCode == personalInterviewStageCode)
-                .Select(p => HeaderDataProperties.CurrentLanguage == 1 ? p.Arabic_Name : p.Name).SingleOrDefault();
+                .Select(p => HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.Arabic_Name : p.Name).SingleOrDefault();
         }
 
         public IQueryable<EvaluationInterviewStage> GetEvaluationInterviewStage(int? parameterTypeCode, int personalInterviewStageCode)

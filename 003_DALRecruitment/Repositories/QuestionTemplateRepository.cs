@@ -75,14 +75,11 @@ namespace DAL.Recruitment.Repositories
         }
         public IEnumerable<QuestionTemplate> GetAll()
         {
-            //Initialize list
-            var terms = _context.Rec_QuestionTemplates.ToList();
-            return terms;
+            return _context.Rec_QuestionTemplates.ToList();
         }
         public IQueryable<QuestionTemplate> GetAllQueryable()
         {
-            var terms = _context.Rec_QuestionTemplates.AsQueryable();
-            return terms;
+            return _context.Rec_QuestionTemplates.AsQueryable();
         }
         public QuestionTemplate GetById(int id)
         {
@@ -94,16 +91,16 @@ namespace DAL.Recruitment.Repositories
             var entityToDelete = this._context.Rec_QuestionTemplates.Find(id);
             switch (entityToDelete.QuestionTypeCode)
             {
-                case 2:
+                case (int)QuestionTypes.ClosedQuestion:
                     this._context.Rec_ClosedAnswers.RemoveRange(this._context.Rec_ClosedAnswers.Where(p => p.QuestionTemplateCode == entityToDelete.QuestionTemplateCode));
                     break;
-                case 3:
+                case (int)QuestionTypes.NumRangeQuestion:
                     this._context.NumRangeAnswers.RemoveRange(this._context.NumRangeAnswers.Where(p => p.QuestionTemplateCode == entityToDelete.QuestionTemplateCode));
                     break;
-                case 4:
+                case (int)QuestionTypes.DateRangeQuestion:
                     this._context.Rec_DateRangeAnswers.RemoveRange(this._context.Rec_DateRangeAnswers.Where(p => p.QuestionTemplateCode == entityToDelete.QuestionTemplateCode));
                     break;
-                case 5:
+                case (int)QuestionTypes.MultiChoiceQuestion:
                     this._context.Rec_MultiChoiceAnswers.RemoveRange(this._context.Rec_MultiChoiceAnswers.Where(p => p.QuestionTemplateCode == entityToDelete.QuestionTemplateCode));
                     break;
                 default:

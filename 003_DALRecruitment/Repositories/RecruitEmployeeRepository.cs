@@ -81,7 +81,7 @@ namespace DAL.Recruitment.Repositories
 
             return _context.RecruitEmployees
                     .Where(p => p.ForeignerUserCode == foreignerUserCode)
-                    .Select(p => (int)HeaderDataProperties.CurrentLanguage == (int)Language.Arabic ? p.ForeignerUserNavigation.Arabic_Name : p.ForeignerUserNavigation.Name)
+                    .Select(p => HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.ForeignerUserNavigation.Arabic_Name : p.ForeignerUserNavigation.Name)
                     .SingleOrDefault();
         }
 

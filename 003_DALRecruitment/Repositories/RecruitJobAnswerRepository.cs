@@ -66,25 +66,25 @@ namespace DAL.Recruitment.Repositories
 
         }
 
-        public void GetQuestionTemplate(RecruitJobQuestion entities)
+        public void LoadQuestionTemplate(RecruitJobQuestion recruitJobQuestion)
         {
 
-            if (entities.IsAnswerChanged)
+            if (recruitJobQuestion.IsAnswerChanged)
             {
 
-                var recruitJobQuestion = _context.RecruitJobQuestions.Include(x => x.QuestionTemplateNavigation).ThenInclude(x => x.MultiChoiceAnswers)
-                                     .Where(x => x.RecruitJobQuestionCode == entities.RecruitJobQuestionCode).FirstOrDefault();
-                entities.QuestionTemplateNavigation = recruitJobQuestion.QuestionTemplateNavigation;
+                var storedQuestion = _context.RecruitJobQuestions.Include(x => x.QuestionTemplateNavigation).ThenInclude(x => x.MultiChoiceAnswers)
+                                     .Where(x => x.RecruitJobQuestionCode == recruitJobQuestion.RecruitJobQuestionCode).FirstOrDefault();
+                recruitJobQuestion.QuestionTemplateNavigation = storedQuestion.QuestionTemplateNavigation;
 
-                entities.QuestionKind = entities.QuestionTemplateNavigation.QuestionKind;
+                recruitJobQuestion.QuestionKind = recruitJobQuestion.QuestionTemplateNavigation.QuestionKind;
 
             }
             else
             {
                 var questionTemplate = _context.Rec_QuestionTemplates.Include(p => p.MultiChoiceAnswers)
-                                               .Where(x => x.QuestionTemplateCode == entities.QuestionTemplateCode).FirstOrDefault();
+                                               .Where(x => x.QuestionTemplateCode == recruitJobQuestion.QuestionTemplateCode).FirstOrDefault();
 
-                entities.QuestionTemplateNavigation = questionTemplate;
+                recruitJobQuestion.QuestionTemplateNavigation = questionTemplate;
             }
         }
 

@@ -75,7 +75,7 @@ namespace DAL.Recruitment.Repositories
             return _context.Rec_QuestionTemplates
                             .Include(p => p.QuestionTypeNavigation)
                             .Where(p => p.IsActive)
-                            .Where(p => p.SystemMenuCode == 47)
+                            .Where(p => p.SystemMenuCode == (int)SystemMenus.Recruitment)
                             .Where(p => questionTypeCode == null || p.QuestionTypeCode == questionTypeCode)
                             .Where(p => lstQuestionTemplateCode.Contains(p.QuestionTemplateCode) == false);
         }

@@ -87,10 +87,10 @@ namespace DAL.Recruitment.Repositories
         {
             var recruitJob = _context.RecruitJobs.Find(id);
 
-            var recruitJobQuestions = _context.Entry(recruitJob).Collection(b => b.RecruitJobQuestions).Query().Count();
+            var recruitJobQuestionsCount = _context.Entry(recruitJob).Collection(b => b.RecruitJobQuestions).Query().Count();
 
 
-            return recruitJobQuestions > 0 ? -1 : 1;
+            return recruitJobQuestionsCount > 0 ? -1 : 1;
         }
         public void Edit(int id, RecruitJob entityModel)
         {
@@ -138,7 +138,7 @@ namespace DAL.Recruitment.Repositories
         }
         public bool IsRecJobInApplyStages(int recruitJobCode)
         {
-            return _context.ApplyForJobs.Any(p => p.RecruitJobCode == recruitJobCode && p.EvaluationStatus == 1);
+            return _context.ApplyForJobs.Any(p => p.RecruitJobCode == recruitJobCode && p.EvaluationStatus == (byte)EvaluationStatus.Accept);
         }
         #endregion
 
@@ -175,7 +175,7 @@ namespace DAL.Recruitment.Repositories
         {
             return _context.RecruitJobs.Where(p => p.RecruitJobCode == id)
                                        .Select(p => SharedKernel.Recruitment.HeaderDataProperties
-                                                 .CurrentLanguage == 1
+                                                 .CurrentLanguage == SharedKernel.Recruitment.Languages.Arabic
                                                  ? p.PositionNavigation.Arabic_Name : p.PositionNavigation.Name )
                                        .Single();
         }

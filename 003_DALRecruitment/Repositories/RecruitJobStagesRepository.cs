@@ -67,13 +67,13 @@ namespace DAL.Recruitment.Repositories
 
         public void UpdateForeignerJobStages(List<ForeignerJobStage> lstInterviewStages, ForeignerJobStage currInterviewStage, DateTime currentDate, string currentDateHijri, int userCode)
         {
-            ForeignerJobStage interviewStages = lstInterviewStages.FirstOrDefault();
+            ForeignerJobStage firstInterviewStage = lstInterviewStages.FirstOrDefault();
 
 
-            var oldItem = _context.ForeignerJobStages
-                .Where(x => x.ForeignerUserCode == interviewStages.ForeignerUserCode && x.RecruitJobCode == interviewStages.RecruitJobCode)
+            var oldForeignerJobStages = _context.ForeignerJobStages
+                .Where(x => x.ForeignerUserCode == firstInterviewStage.ForeignerUserCode && x.RecruitJobCode == firstInterviewStage.RecruitJobCode)
                 .ToList();
-            _context.ForeignerJobStages.RemoveRange(oldItem);
+            _context.ForeignerJobStages.RemoveRange(oldForeignerJobStages);
 
             foreach (var item in lstInterviewStages)
             {
@@ -86,30 +86,30 @@ namespace DAL.Recruitment.Repositories
                 _context.ForeignerJobStages.Add(foreignerJobStage);
             }
 
-            ApplyForJob applyForJob = _context.ApplyForJobs.Where(p => p.ForeignerUserCode == interviewStages.ForeignerUserCode && p.RecruitJobCode == interviewStages.RecruitJobCode)
+            ApplyForJob applyForJob = _context.ApplyForJobs.Where(p => p.ForeignerUserCode == firstInterviewStage.ForeignerUserCode && p.RecruitJobCode == firstInterviewStage.RecruitJobCode)
                 .First();
 
 
             applyForJob.PersonalInterviewStageCode = currInterviewStage.PersonalInterviewStageCode;
             _context.Entry(applyForJob).State = EntityState.Modified;
 
-            var jobStagesItem = _context.JobApplyingStages.Include(z => z.JobApplyingStageDetails)
-                .Where(x => x.ForeignerUserCode == interviewStages.ForeignerUserCode && x.RecruitJobCode == interviewStages.RecruitJobCode && x.TestResult == null)
+            var pendingJobApplyingStage = _context.JobApplyingStages.Include(z => z.JobApplyingStageDetails)
+                .Where(x => x.ForeignerUserCode == firstInterviewStage.ForeignerUserCode && x.RecruitJobCode == firstInterviewStage.RecruitJobCode && x.TestResult == null)
                 .FirstOrDefault();
 
-            if (jobStagesItem != null)
+            if (pendingJobApplyingStage != null)
             {
-                _context.JobApplyingStageDetails.RemoveRange(jobStagesItem.JobApplyingStageDetails);
-                _context.JobApplyingStages.Remove(jobStagesItem);
+                _context.JobApplyingStageDetails.RemoveRange(pendingJobApplyingStage.JobApplyingStageDetails);
+                _context.JobApplyingStages.Remove(pendingJobApplyingStage);
             }
 
             PersonalInterviewStages personalInterviewStages = _context.Rec_PersonalInterviewStages
                   .Where(x => x.PersonalInterviewStageCode == currInterviewStage.PersonalInterviewStageCode).FirstOrDefault();
 
             JobApplyingStages jobApplyingStages = new JobApplyingStages();
-            jobApplyingStages.RecruitJobCode = interviewStages.RecruitJobCode;
+            jobApplyingStages.RecruitJobCode = firstInterviewStage.RecruitJobCode;
             jobApplyingStages.PersonalInterviewStageCode = personalInterviewStages.PersonalInterviewStageCode;
-            jobApplyingStages.ForeignerUserCode = interviewStages.ForeignerUserCode;
+            jobApplyingStages.ForeignerUserCode = firstInterviewStage.ForeignerUserCode;
             jobApplyingStages.SendInvetation = personalInterviewStages.NeedInvatition;
 
             if (personalInterviewStages.NeedInvatition == false)

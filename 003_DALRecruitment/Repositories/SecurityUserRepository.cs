@@ -69,7 +69,7 @@ namespace DAL.Recruitment.Repositories
 	   Select(p => new SecurityUser
 	   {
 		   SecurityUserCode = p.SecurityUserCode,
-		   Name = (HeaderDataProperties.CurrentLanguage == 1 ? p.Arabic_Name : p.Name),
+		   Name = (HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.Arabic_Name : p.Name),
 		   Email = p.Email ?? _context.Employees.FirstOrDefault(x => x.EmployeeCode == p.EmployeeCode).EMail,
 		   RecieveEmailNotifications = p.RecieveEmailNotifications
 	   });
@@ -85,8 +85,8 @@ namespace DAL.Recruitment.Repositories
 						 select new SecurityUser
 						 {
 							 SecurityUserCode = x.SecurityUserCode,
-							 Name = HeaderDataProperties.CurrentLanguage == 1 ? x.Arabic_Name : x.Name,
-							 Email = x.Email ?? _context.Employees.FirstOrDefault(xx => xx.EmployeeCode == x.EmployeeCode).EMail,
+							 Name = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? x.Arabic_Name : x.Name,
+							 Email = x.Email ?? _context.Employees.FirstOrDefault(employee => employee.EmployeeCode == x.EmployeeCode).EMail,
 							 RecieveEmailNotifications = x.RecieveEmailNotifications
 						 }).ToList();
 

@@ -29,7 +29,7 @@ namespace DAL.Recruitment.Repositories
 			_context.TermsAndConditions.Add(entity);
 		}
 
-		public TermAndCondition GetAllQueryab()
+		public TermAndCondition GetRecruitmentTermAndCondition()
 		{
 			return _context.TermsAndConditions.Where(p => p.IsRecruitment).FirstOrDefault();
 		}

@@ -8,10 +8,6 @@ namespace SharedKernel.Recruitment
         public const int English = 2;
     }
 
-    public class Language : Languages
-    {
-    }
-
     public static class HeaderDataProperties
     {
         private static readonly AsyncLocal<int> currentLanguage = new AsyncLocal<int>();
