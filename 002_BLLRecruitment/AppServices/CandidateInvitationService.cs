@@ -55,7 +55,7 @@ namespace BLL.Recruitment.AppServices
                 TestResult = p.TestResult ?? 0,
                 JobPositionName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.RecruitJobNavigation.PositionNavigation.Arabic_Name : p.RecruitJobNavigation.PositionNavigation.Name,
                 CandidateNmae = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.ForeignerUserNavigation.Arabic_Name : p.ForeignerUserNavigation.Name,
-                GenderCode = (int)p.RecruitJobNavigation.GenderCode.GetValueOrDefault(),
+                GenderCode = p.RecruitJobNavigation.GenderCode.GetValueOrDefault(),
                 CountryName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Name,
                 CityName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Name,
                 PersonalInterviewStageName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.PersonalInterviewStagesNavigation.Arabic_Name : p.PersonalInterviewStagesNavigation.Name
@@ -232,16 +232,16 @@ namespace BLL.Recruitment.AppServices
             if (!string.IsNullOrEmpty(foreignerJobStage.UserCodeResponsibleInterview))
             {
                 var recruit = _unitOfWork.RecruitJobRepository.GetById(jobApplyingStageModel.RecruitJobCode);
-                var emailTemplateCodes = EmailTemplateCodes.Rec_NotificationScheduleinterviews;
-                var Template = GetEmailTemplateForInterviewStage(recruit, jobApplyingStageModel.ForeignerUserCode, emailTemplateCodes, personalInterviewStage, foreignerJobStages.Count, foreignerJobStage.StepNumber);
+                var emailTemplateCode = EmailTemplateCodes.Rec_NotificationScheduleinterviews;
+                var Template = GetEmailTemplateForInterviewStage(recruit, jobApplyingStageModel.ForeignerUserCode, emailTemplateCode, personalInterviewStage, foreignerJobStages.Count, foreignerJobStage.StepNumber);
 
 
                 var lstToManageUser = foreignerJobStage.UserCodeResponsibleInterview.Split(',').Select(int.Parse).ToList();
 
-                List<MailAddress> lstCCManageUser = GetToUserMailingList(lstToManageUser);
-                if (lstCCManageUser != null && lstCCManageUser.Any())
+                List<MailAddress> managersMailingList = GetToUserMailingList(lstToManageUser);
+                if (managersMailingList != null && managersMailingList.Any())
                 {
-                    ApplicationContext.ConnectionManager.BranchConnectionString.SendMailWithEmbeddedImages(lstCCManageUser,
+                    ApplicationContext.ConnectionManager.BranchConnectionString.SendMailWithEmbeddedImages(managersMailingList,
                     null, null, null, Template.Subject, Template.Body, ApplicationContext.AppConfiguration.EmailFilesFolder);
 
                     string notificationUrl = model.NotificationUrl + "?SrchApplyForJobCode=" + EncryptUrl(applyForJobModel.ApplyForJobCode.ToString())
@@ -384,14 +384,14 @@ namespace BLL.Recruitment.AppServices
                 RejectHiringCode = p.RejectHiringCode,
                 HirinigDate = p.HirinigDate,
                 HirinigDateHijri = p.HirinigDateHijri,
-                RejectHiringName = (int)HeaderDataProperties.CurrentLanguage == 1 ? p.ReasonsRejectHiringNavigation.Arabic_Name : p.ReasonsRejectHiringNavigation.Name,
+                RejectHiringName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.ReasonsRejectHiringNavigation.Arabic_Name : p.ReasonsRejectHiringNavigation.Name,
                 Note = p.Note,
                 Rec_HirinigRequiredFiles = p.HirinigRequiredFiles.Select(x => new HiringRequiredFilesDto
                 {
                     HirinigRequiredFileCode = x.HirinigRequiredFileCode,
                     HirinigDetailCode = x.HirinigDetailCode,
                     RecruitRequiredFileCode = x.RecruitRequiredFileCode,
-                    RequiredFileName = (int)HeaderDataProperties.CurrentLanguage == 1 ? x.RecruitRequiredFilesNavigation.Arabic_Name : x.RecruitRequiredFilesNavigation.Name,
+                    RequiredFileName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? x.RecruitRequiredFilesNavigation.Arabic_Name : x.RecruitRequiredFilesNavigation.Name,
                     FileName = x.RecruitRequiredFilesNavigation.FileName,
                 }).ToList()
             }).FirstOrDefault();
@@ -442,8 +442,8 @@ namespace BLL.Recruitment.AppServices
             }
 
             #region Send Foreigner User Via Email
-            EmailTemplateCodes emailTemplateCodes = EmailTemplateCodes.Rec_NotificationOfSelectionFromCompleteHiringData;
-            var emailForCandidateTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCodes);
+            EmailTemplateCodes emailTemplateCode = EmailTemplateCodes.Rec_NotificationOfSelectionFromCompleteHiringData;
+            var emailForCandidateTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCode);
 
             List<int> lstToUser = new List<int>() { model.ForeignerUserCode };
 
@@ -556,8 +556,8 @@ namespace BLL.Recruitment.AppServices
             if (!string.IsNullOrEmpty(foreignerJobStage.UserCodeResponsibleInterview))
             {
                 var recruit = _unitOfWork.RecruitJobRepository.GetById(jobApplyingStageModel.RecruitJobCode);
-                var emailTemplateCodes = EmailTemplateCodes.Rec_NotificationScheduleInterviews;
-                var Template = GetInterviewStageMangerEmailTemplateFor(recruit, jobApplyingStageModel.ForeignerUserCode, emailTemplateCodes, personalInterviewStage); 
+                var emailTemplateCode = EmailTemplateCodes.Rec_NotificationScheduleInterviews;
+                var Template = GetInterviewStageManagerEmailTemplate(recruit, jobApplyingStageModel.ForeignerUserCode, emailTemplateCode, personalInterviewStage); 
 
 
                 var lstToManageUser = foreignerJobStage.UserCodeResponsibleInterview.Split(',').Select(int.Parse).ToList();
@@ -577,9 +577,9 @@ namespace BLL.Recruitment.AppServices
             #endregion
         }
 
-        private EmailTemplate GetInterviewStageMangerEmailTemplateFor(RecruitJob recruit, int foreignerUserCode, EmailTemplateCodes emailTemplateCodes, PersonalInterviewStages personalInterviewStage)
+        private EmailTemplate GetInterviewStageManagerEmailTemplate(RecruitJob recruit, int foreignerUserCode, EmailTemplateCodes emailTemplateCode, PersonalInterviewStages personalInterviewStage)
         {
-            EmailTemplate emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCodes);
+            EmailTemplate emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCode);
 
             var position = _unitOfWork.PositionRepository.GetById(recruit.PositionCode);
             var foreignerUser = _unitOfWork.ForeignerUsersRepository.GetForeignerById(foreignerUserCode);
@@ -598,9 +598,9 @@ namespace BLL.Recruitment.AppServices
             return emailTemplate;
         }
 
-        private EmailTemplate GetEmailTemplateForInterviewStage(RecruitJob recruit, int foreignerUserCode, EmailTemplateCodes emailTemplateCodes, PersonalInterviewStages personalInterviewStage, int recruitJobStageCount, int stageNumber)
+        private EmailTemplate GetEmailTemplateForInterviewStage(RecruitJob recruit, int foreignerUserCode, EmailTemplateCodes emailTemplateCode, PersonalInterviewStages personalInterviewStage, int recruitJobStageCount, int stageNumber)
         {
-            EmailTemplate emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCodes);
+            EmailTemplate emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCode);
 
             var position = _unitOfWork.PositionRepository.GetById(recruit.PositionCode);
             var foreignerUser = _unitOfWork.ForeignerUsersRepository.GetForeignerById(foreignerUserCode);

@@ -40,10 +40,10 @@ namespace BLL.Recruitment.AppServices
 
         public PagingResult<CompanySizeDto> GetAllSearch(QuickSearchDto search)
         {
-            var can = _unitOfWork.CompanySizeRepository.GetAllQueryable();
-            can = can.WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p => p.FromSize.ToString().Contains(search.SrchQuickSearch) || p.ToSize.ToString().Contains(search.SrchQuickSearch));
+            var query = _unitOfWork.CompanySizeRepository.GetAllQueryable();
+            query = query.WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p => p.FromSize.ToString().Contains(search.SrchQuickSearch) || p.ToSize.ToString().Contains(search.SrchQuickSearch));
 
-            var entities = can.ToPagingResult(search.PagingRequest);
+            var entities = query.ToPagingResult(search.PagingRequest);
             if (entities.Items == null || !entities.Items.Any()) throw new CustomException(RecruitmentCommonRes.NotExistdata);
 
             return _mapper.Map<PagingResult<CompanySizeDto>>(entities);

@@ -149,7 +149,7 @@ namespace BLL.Recruitment.AppServices
                 .Select(p => p.EvaluationParameterCode).ToList();
 
             var lst = _unitOfWork.EvaluationParameterRepository.GetAllQueryable()
-                .Where(p => parameterTypeCode.HasValue == false || (int)p.ParameterTypeCode == parameterTypeCode)
+                .Where(p => parameterTypeCode.HasValue == false || p.ParameterTypeCode == parameterTypeCode)
                 .Where(p => !lstEvaluationParameterCode.Contains(p.EvaluationParameterCode))
                 .Where(p => p.IsActive)
                 .Select(p => new EvaluationParameterDto

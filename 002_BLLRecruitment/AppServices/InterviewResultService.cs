@@ -119,9 +119,9 @@ namespace BLL.Recruitment.AppServices
                 entity.CompanyDomainCode = id;
                 _unitOfWork.CompanyDomainRepository.Edit(id, entity);
             }
-            var _affectedRows = _unitOfWork.Commit();
+            var affectedRows = _unitOfWork.Commit();
             model.CompanyDomainCode = entity.CompanyDomainCode;
-            return _affectedRows;
+            return affectedRows;
         }
         /// <summary>
         /// Check if CompanyDomain Exist or not in Jobs
@@ -300,49 +300,49 @@ namespace BLL.Recruitment.AppServices
         /// </summary>
         private bool CheckAndSendEmails(JobApplyingStageDetailDto model)
         {
-            bool IsSendEmailorNotifi = false;
+            bool isEmailSent = false;
             var connectionString = ApplicationContext.ConnectionManager.BranchConnectionString;
-            EmailTemplateCodes emailTemplateCodes = model.ResultStatus == 1 ? EmailTemplateCodes.CongratulationMessage : EmailTemplateCodes.RegretsMessage;
+            EmailTemplateCodes emailTemplateCode = model.ResultStatus == (byte)InterviewResultStatus.Accepted ? EmailTemplateCodes.CongratulationMessage : EmailTemplateCodes.RegretsMessage;
             var generalType = _unitOfWork.JobApplyingStagesRepository.GetGeneralTypeForRecJob(model.JobApplyingStageCode);
-            var emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCodes, null, generalType);
+            var emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCode, null, generalType);
             var body = GetEmailBodyFields(model, emailTemplate.Body);
             var mailingList = GetToMailingList(new List<int> { model.ForeignerUserCode });
             if (mailingList != null && mailingList.Any())
 
             {
                 ExtensionMethods.SendMailWithEmbeddedImages(connectionString, mailingList, null, null, null, model.EmailSubject ?? emailTemplate.Subject, body, ApplicationContext.AppConfiguration.EmailFilesInterviewResultFolder);
-                IsSendEmailorNotifi = true;
+                isEmailSent = true;
             }
 
             var jobApplyingStages = _unitOfWork.JobApplyingStagesRepository.GetJobApplyingStages(model.JobApplyingStageCode);
-            var ApplyForJob = _unitOfWork.ApplyForJobsRepository.GetByAppliedJob(jobApplyingStages.RecruitJobCode, jobApplyingStages.ForeignerUserCode);
-            if (emailTemplateCodes == EmailTemplateCodes.CongratulationMessage && !ApplyForJob.PassedStages.HasValue)
+            var applyForJob = _unitOfWork.ApplyForJobsRepository.GetByAppliedJob(jobApplyingStages.RecruitJobCode, jobApplyingStages.ForeignerUserCode);
+            if (emailTemplateCode == EmailTemplateCodes.CongratulationMessage && !applyForJob.PassedStages.HasValue)
             {
-                var PersonalInterviewStageCode = ApplyForJob.PersonalInterviewStageCode;
-                var ForeignerJobStages = _unitOfWork.ApplyForJobsRepository.GetForeignerJobStages(jobApplyingStages.RecruitJobCode, jobApplyingStages.ForeignerUserCode);
-                var ForeignerJobStage = ForeignerJobStages.Where(x => x.PersonalInterviewStageCode == PersonalInterviewStageCode).FirstOrDefault();
-                var personalInterviewStage = _unitOfWork.PersonalInterviewStagesRepository.GetById(ForeignerJobStage.PersonalInterviewStageCode);
-                if (!personalInterviewStage.NeedInvatition && !string.IsNullOrEmpty(ForeignerJobStage.UserCodeResponsibleInterview))
+                var personalInterviewStageCode = applyForJob.PersonalInterviewStageCode;
+                var foreignerJobStages = _unitOfWork.ApplyForJobsRepository.GetForeignerJobStages(jobApplyingStages.RecruitJobCode, jobApplyingStages.ForeignerUserCode);
+                var foreignerJobStage = foreignerJobStages.Where(x => x.PersonalInterviewStageCode == personalInterviewStageCode).FirstOrDefault();
+                var personalInterviewStage = _unitOfWork.PersonalInterviewStagesRepository.GetById(foreignerJobStage.PersonalInterviewStageCode);
+                if (!personalInterviewStage.NeedInvatition && !string.IsNullOrEmpty(foreignerJobStage.UserCodeResponsibleInterview))
                 {
 
                     var recruitModel = _unitOfWork.RecruitJobRepository.GetById(jobApplyingStages.RecruitJobCode);
-                    var emailTemplateCodes2 = (EmailTemplateCodes.RecruitmentUserInterview);
-                    var emailTemplateModel2 = GetEmailTemplateForInterviewStage(recruitModel, jobApplyingStages.ForeignerUserCode, emailTemplateCodes2, personalInterviewStage, ForeignerJobStages.Count, ForeignerJobStage.StepNumber);
-                    var lstUser = ForeignerJobStage.UserCodeResponsibleInterview.Split(',').Select(int.Parse).ToList();
+                    var interviewerTemplateCode = EmailTemplateCodes.RecruitmentUserInterview;
+                    var interviewerEmailTemplate = GetEmailTemplateForInterviewStage(recruitModel, jobApplyingStages.ForeignerUserCode, interviewerTemplateCode, personalInterviewStage, foreignerJobStages.Count, foreignerJobStage.StepNumber);
+                    var lstUser = foreignerJobStage.UserCodeResponsibleInterview.Split(',').Select(int.Parse).ToList();
 
-                    var mailingList2 = (GetToUserMailingList(lstUser));
+                    var interviewerMailingList = GetToUserMailingList(lstUser);
 
-                    if (mailingList2 != null && mailingList2.Any())
+                    if (interviewerMailingList != null && interviewerMailingList.Any())
                     {
-                        ExtensionMethods.SendMailWithEmbeddedImages(connectionString, mailingList2, null, null, null, emailTemplateModel2.Subject, emailTemplateModel2.Body, ApplicationContext.AppConfiguration.EmailFilesRecruitmentUserInterviewFolder);
-                        var NotificationUrl = model.NotificationUrl + "?SrchApplyForJobCode=" + EncryptUrl(ApplyForJob.ApplyForJobCode.ToString()) + "&SrchInterviewStageCode=" + EncryptUrl(PersonalInterviewStageCode.ToString());
-                        SendNotificationToUsers(NotificationUrl, LogData.UserCode, ApplyForJob.ApplyForJobCode, personalInterviewStage.PersonalInterviewStageCode, emailTemplateModel2, lstUser);
+                        ExtensionMethods.SendMailWithEmbeddedImages(connectionString, interviewerMailingList, null, null, null, interviewerEmailTemplate.Subject, interviewerEmailTemplate.Body, ApplicationContext.AppConfiguration.EmailFilesRecruitmentUserInterviewFolder);
+                        var notificationUrl = model.NotificationUrl + "?SrchApplyForJobCode=" + EncryptUrl(applyForJob.ApplyForJobCode.ToString()) + "&SrchInterviewStageCode=" + EncryptUrl(personalInterviewStageCode.ToString());
+                        SendNotificationToUsers(notificationUrl, LogData.UserCode, applyForJob.ApplyForJobCode, personalInterviewStage.PersonalInterviewStageCode, interviewerEmailTemplate, lstUser);
                     }
                 }
 
             }
 
-            return IsSendEmailorNotifi;
+            return isEmailSent;
         }
         private List<MailAddress> GetToUserMailingList(List<int> lstUser)
         {
@@ -352,9 +352,9 @@ namespace BLL.Recruitment.AppServices
         /// <summary>
         /// Get Email Template For InterviewStage
         /// </summary>
-        private EmailTemplate GetEmailTemplateForInterviewStage(RecruitJob recruitModel, int foreignerUserCode, EmailTemplateCodes emailTemplateCodes, PersonalInterviewStages personalInterviewStage, int recruitJobStageCount, int stageNumber)
+        private EmailTemplate GetEmailTemplateForInterviewStage(RecruitJob recruitModel, int foreignerUserCode, EmailTemplateCodes emailTemplateCode, PersonalInterviewStages personalInterviewStage, int recruitJobStageCount, int stageNumber)
         {
-            EmailTemplate emailTemplateModel = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCodes);
+            EmailTemplate emailTemplateModel = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCode);
             var position = _unitOfWork.PositionRepository.GetById(recruitModel.PositionCode);
             var foreignerUser = _unitOfWork.ForeignerUsersRepository.GetForeignerById(foreignerUserCode);
 

@@ -35,9 +35,9 @@ namespace BLL.Recruitment.AppServices
             return _mapper.Map<PagingResult<CandidateApplyingStagesDto>>(result);
         }
 
-        public void SaveInterviewSchedule(List<InterviewScheduleDto> valus)
+        public void SaveInterviewSchedule(List<InterviewScheduleDto> interviewSchedules)
         {
-            var model = _mapper.Map<List<InterviewSchedule>>(valus);
+            var model = _mapper.Map<List<InterviewSchedule>>(interviewSchedules);
             _unitOfWork.InterviewScheduleRepository.SaveInterviewSchedule(model);
             _unitOfWork.Commit();
         }
@@ -50,19 +50,19 @@ namespace BLL.Recruitment.AppServices
                 SendInvetation = p.SendInvetation,
 
                 JobPositionName = HeaderDataProperties.CurrentLanguage ==
-                (int)SharedKernel.Global.Data.Language.Arabic ? p.RecruitJobNavigation.PositionNavigation.Arabic_Name : p.RecruitJobNavigation.PositionNavigation.Name,
+                Languages.Arabic ? p.RecruitJobNavigation.PositionNavigation.Arabic_Name : p.RecruitJobNavigation.PositionNavigation.Name,
 
                 CandidateNmae = HeaderDataProperties.CurrentLanguage ==
-                (int)SharedKernel.Global.Data.Language.Arabic ? p.ForeignerUserNavigation.Arabic_Name : p.ForeignerUserNavigation.Name,
+                Languages.Arabic ? p.ForeignerUserNavigation.Arabic_Name : p.ForeignerUserNavigation.Name,
 
                 CountryName = HeaderDataProperties.CurrentLanguage ==
-                (int)SharedKernel.Global.Data.Language.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Name,
+                Languages.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CountryNavigation.Name,
 
                 CityName = HeaderDataProperties.CurrentLanguage ==
-                (int)SharedKernel.Global.Data.Language.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Name,
+                Languages.Arabic ? p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Arabic_Name : p.RecruitJobNavigation.WorkSiteNavigation.CityNavigation.Name,
 
                 PersonalInterviewStageName = HeaderDataProperties.CurrentLanguage ==
-                (int)SharedKernel.Global.Data.Language.Arabic ? p.PersonalInterviewStagesNavigation.Arabic_Name : p.PersonalInterviewStagesNavigation.Name,
+                Languages.Arabic ? p.PersonalInterviewStagesNavigation.Arabic_Name : p.PersonalInterviewStagesNavigation.Name,
 
                 InterviewScheduleList = p.InterviewScheduleNavigation.Select(x => new InterviewScheduleDto
                 {

@@ -45,22 +45,22 @@ namespace BLL.Recruitment.AppServices
 
         public IList<PositionDto> GetAllJobsList()
         {
-            var res = _unitOfWork.PositionRepository.GetAllQueryable().Include(p => p.JobCategoryNavigation).Select(p => new PositionDto
+            var positions = _unitOfWork.PositionRepository.GetAllQueryable().Include(p => p.JobCategoryNavigation).Select(p => new PositionDto
             {
                 PositionCode = p.PositionCode,
                 Name = p.Name,
                 Arabic_Name = p.Arabic_Name,
                 JobCategoryCode = p.JobCategoryCode,
                 JobCategoryName = HeaderDataProperties.CurrentLanguage ==
-                (int)SharedKernel.Global.Data.Language.Arabic ? p.JobCategoryNavigation.Arabic_Name : p.JobCategoryNavigation.Name
+                Languages.Arabic ? p.JobCategoryNavigation.Arabic_Name : p.JobCategoryNavigation.Name
             }).ToList();
 
-            if (res is null || !res.Any())
+            if (positions is null || !positions.Any())
             {
                 throw new CustomException(RecruitmentCommonRes.NotExistdata);
             }
 
-            return res;
+            return positions;
         }
 
         public PagingResult<JobCategoryDto> GetAllSearch(QuickSearchDto search)
@@ -74,14 +74,14 @@ namespace BLL.Recruitment.AppServices
                     p.Arabic_Name.Contains(search.SrchQuickSearch)).AsQueryable();
             }
 
-            var po = data.ToPagingResult(search.PagingRequest);
+            var page = data.ToPagingResult(search.PagingRequest);
 
-            if (po.Items == null || !po.Items.Any())
+            if (page.Items == null || !page.Items.Any())
             {
                 throw new CustomException(RecruitmentCommonRes.NotExistdata);
             }
 
-            return _mapper.Map<PagingResult<JobCategoryDto>>(po);
+            return _mapper.Map<PagingResult<JobCategoryDto>>(page);
         }
 
         public JobCategoryDto GetById(int id)

@@ -51,14 +51,14 @@ namespace BLL.Recruitment.AppServices
                     p.Arabic_Name.Contains(search.SrchQuickSearch)).AsQueryable();
             }
 
-            var po = data.ToPagingResult(search.PagingRequest);
+            var page = data.ToPagingResult(search.PagingRequest);
 
-            if (po.Items == null || !po.Items.Any())
+            if (page.Items == null || !page.Items.Any())
             {
                 throw new CustomException(RecruitmentCommonRes.NotExistdata);
             }
 
-            return _mapper.Map<PagingResult<JobOfferParameterGroupDto>>(po);
+            return _mapper.Map<PagingResult<JobOfferParameterGroupDto>>(page);
         }
 
         public JobOfferParameterGroupDto GetById(int id)

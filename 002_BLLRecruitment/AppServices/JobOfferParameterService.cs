@@ -37,13 +37,13 @@ namespace BLL.Recruitment.AppServices
 
         public PagingResult<JobOfferParameterDto> GetAllSearch(QuickSearchDto search)
         {
-            var can = _unitOfWork.JobOfferParameterRepository.GetAllQueryable();
+            var query = _unitOfWork.JobOfferParameterRepository.GetAllQueryable();
             if (search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch))
             {
-                can = can.WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p => p.Name.Contains(search.SrchQuickSearch) || p.Arabic_Name.Contains(search.SrchQuickSearch)).AsQueryable();
+                query = query.WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p => p.Name.Contains(search.SrchQuickSearch) || p.Arabic_Name.Contains(search.SrchQuickSearch)).AsQueryable();
             }
 
-            var entities = can.ToPagingResult(search.PagingRequest);
+            var entities = query.ToPagingResult(search.PagingRequest);
             if (entities.Items == null || !entities.Items.Any()) throw new CustomException(RecruitmentCommonRes.NotExistdata);
 
             return _mapper.Map<PagingResult<JobOfferParameterDto>>(entities);
@@ -125,18 +125,18 @@ namespace BLL.Recruitment.AppServices
 
         public int UpdateJobParameterSort(List<JobOfferParameterDto> lstJobOfferParameter, DateTime currentDate, int userCode)
         {
-            var repo = _unitOfWork.JobOfferParameterRepository.GetAllQueryable();
+            var jobOfferParameters = _unitOfWork.JobOfferParameterRepository.GetAllQueryable();
 
-            var jobOfferParameterList = repo.Where(p => lstJobOfferParameter.Select(p => p.JobOfferParameterCode).ToList().Contains(p.JobOfferParameterCode)).ToList();
-            foreach (var jobOffer in lstJobOfferParameter)
+            var jobOfferParameterList = jobOfferParameters.Where(p => lstJobOfferParameter.Select(p => p.JobOfferParameterCode).ToList().Contains(p.JobOfferParameterCode)).ToList();
+            foreach (var jobOfferParameter in lstJobOfferParameter)
             {
 
-                var JobOfferParameterEntity = jobOfferParameterList.Where(p => p.JobOfferParameterCode == jobOffer.JobOfferParameterCode).SingleOrDefault()
+                var JobOfferParameterEntity = jobOfferParameterList.Where(p => p.JobOfferParameterCode == jobOfferParameter.JobOfferParameterCode).SingleOrDefault()
                     ?? throw new CustomException(RecruitmentCommonRes.NotExistdata);
-                JobOfferParameterEntity.OrderNo = jobOffer.OrderNo;
+                JobOfferParameterEntity.OrderNo = jobOfferParameter.OrderNo;
                 JobOfferParameterEntity.ModificationDate = currentDate;
                 JobOfferParameterEntity.ModifiedBy = userCode;
-                _unitOfWork.JobOfferParameterRepository.Edit(jobOffer.JobOfferParameterCode.GetValueOrDefault(), JobOfferParameterEntity);
+                _unitOfWork.JobOfferParameterRepository.Edit(jobOfferParameter.JobOfferParameterCode.GetValueOrDefault(), JobOfferParameterEntity);
             }
 
             return _unitOfWork.Commit();

@@ -33,13 +33,13 @@ namespace BLL.Recruitment.AppServices
 
         public PagingResult<JobRoleDto> GetAllSearch(QuickSearchDto search)
         {
-            var can = _unitOfWork.JobRoleRepository.GetAllQueryable();
+            var query = _unitOfWork.JobRoleRepository.GetAllQueryable();
             if (search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch))
             {
-                can = can.WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p => p.Name.Contains(search.SrchQuickSearch) || p.Arabic_Name.Contains(search.SrchQuickSearch)).AsQueryable();
+                query = query.WhereIf(search.IsQuickSearch && !string.IsNullOrEmpty(search.SrchQuickSearch), p => p.Name.Contains(search.SrchQuickSearch) || p.Arabic_Name.Contains(search.SrchQuickSearch)).AsQueryable();
             }
 
-            var entities = can.ToPagingResult(search.PagingRequest);
+            var entities = query.ToPagingResult(search.PagingRequest);
             if (entities.Items == null || !entities.Items.Any()) throw new CustomException(RecruitmentCommonRes.NotExistdata);
 
             return _mapper.Map<PagingResult<JobRoleDto>>(entities);

@@ -66,7 +66,7 @@ namespace BLL.Recruitment.AppServices
                     QuestionDescription = x.QuestionDescription,
                     QuestionDescription_Arabic = x.QuestionDescription_Arabic,
                     QuestionGrade = x.QuestionGrade,
-                    QuestionTypeName = (int)HeaderDataProperties.CurrentLanguage == 2 ? x.QuestionTypeNavigation.Name : x.QuestionTypeNavigation.Arabic_Name,
+                    QuestionTypeName = HeaderDataProperties.CurrentLanguage == Languages.English ? x.QuestionTypeNavigation.Name : x.QuestionTypeNavigation.Arabic_Name,
                     IsDefaultForNewJob = x.IsDefaultForNewJob,
                     IsActive = x.IsActive
                 })

@@ -30,12 +30,12 @@ namespace BLL.Recruitment.AppServices
 
         public IList<ReasonsRejectHiringDto> GetAll()
         {
-            var repo = _unitOfWork.ReasonsRejectHiringRepository.GetAll();
+            var reasons = _unitOfWork.ReasonsRejectHiringRepository.GetAll();
 
-            if (repo == null || !repo.Any())
+            if (reasons == null || !reasons.Any())
                 throw new CustomException(RecruitmentCommonRes.NotExistdata);
 
-            return _mapper.Map<IList<ReasonsRejectHiringDto>>(repo);
+            return _mapper.Map<IList<ReasonsRejectHiringDto>>(reasons);
         }
 
         public PagingResult<ReasonsRejectHiringDto> GetAllSearch(QuickSearchDto search)
@@ -60,9 +60,9 @@ namespace BLL.Recruitment.AppServices
         public ReasonsRejectHiringDto GetById(int id)
         {
 
-            var repo = _unitOfWork.ReasonsRejectHiringRepository.GetById(id);
-            if (repo != null)
-                return _mapper.Map<ReasonsRejectHiringDto>(repo);
+            var reason = _unitOfWork.ReasonsRejectHiringRepository.GetById(id);
+            if (reason != null)
+                return _mapper.Map<ReasonsRejectHiringDto>(reason);
             else
                 throw new CustomException(RecruitmentCommonRes.NotExistdata);
         }
@@ -77,32 +77,32 @@ namespace BLL.Recruitment.AppServices
                 throw new CustomException(RecruitmentCommonRes.MsgRejectHiringRelatedToHiringDetails);
             }
 
-            var repo = _unitOfWork.ReasonsRejectHiringRepository.GetById(id);
-            if (repo == null)
+            var reason = _unitOfWork.ReasonsRejectHiringRepository.GetById(id);
+            if (reason == null)
             {
                 throw new CustomException(RecruitmentCommonRes.NotExistdata);
             }
-            _unitOfWork.ReasonsRejectHiringRepository.Remove(repo);
+            _unitOfWork.ReasonsRejectHiringRepository.Remove(reason);
             return _unitOfWork.Commit();
         }
 
         public int Save(ReasonsRejectHiringDto model, int id = 0)
         {
             _unitOfWork.LogData = LogData;
-            var repo = _mapper.Map<ReasonsRejectHiring>(model);
+            var reason = _mapper.Map<ReasonsRejectHiring>(model);
 
             if (id == 0)
             {
-                _unitOfWork.ReasonsRejectHiringRepository.Add(repo);
+                _unitOfWork.ReasonsRejectHiringRepository.Add(reason);
             }
             else
             {
-                repo.RejectHiringCode = id;
-                _unitOfWork.ReasonsRejectHiringRepository.Edit(id, repo);
+                reason.RejectHiringCode = id;
+                _unitOfWork.ReasonsRejectHiringRepository.Edit(id, reason);
             }
 
             var res = _unitOfWork.Commit();
-            model.RejectHiringCode = repo.RejectHiringCode;
+            model.RejectHiringCode = reason.RejectHiringCode;
             return res;
         }
     }

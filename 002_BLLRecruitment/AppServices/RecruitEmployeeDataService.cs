@@ -36,7 +36,7 @@ namespace BLL.Recruitment.AppServices
             {
                 RecruitEmployeeContactCode = p.RecruitEmployeeContactCode,
                 RecruitEmployeeCode = p.RecruitEmployeeCode,
-                ContactTypeName = HeaderDataProperties.CurrentLanguage == (int)HeaderDataProperties.Languages.Arabic
+                ContactTypeName = HeaderDataProperties.CurrentLanguage == Languages.Arabic
                                 ? p.ContactTypeNavigation.Arabic_Name
                                 : p.ContactTypeNavigation.Name,
                 ContactValue = p.ContactValue,
@@ -83,17 +83,17 @@ namespace BLL.Recruitment.AppServices
                 RecruitEmployeeExperianceCode = p.RecruitEmployeeExperianceCode,
                 RecruitEmployeeCode = p.RecruitEmployeeCode,
 
-                PositionName = HeaderDataProperties.CurrentLanguage == (int)HeaderDataProperties.Languages.Arabic
+                PositionName = HeaderDataProperties.CurrentLanguage == Languages.Arabic
                            ? p.PositionCodeNavigation.Arabic_Name
                            : p.PositionCodeNavigation.Name,
-                CompanyDomainName = HeaderDataProperties.CurrentLanguage == (int)HeaderDataProperties.Languages.Arabic
+                CompanyDomainName = HeaderDataProperties.CurrentLanguage == Languages.Arabic
                             ? p.CompanyDomainCodeNavigation.Arabic_Name
                             : p.CompanyDomainCodeNavigation.Name,
 
                 CompanyName = p.CompanyName,
                 JobDescription = p.JobDescription,
                 CompanySizeCode=p.CompanySizeCode,
-                CompanySize= HeaderDataProperties.CurrentLanguage == (int)HeaderDataProperties.Languages.Arabic
+                CompanySize= HeaderDataProperties.CurrentLanguage == Languages.Arabic
                             ? " من "+p.CompanySizeCodeNavigation.FromSize+ " الى "+ p.CompanySizeCodeNavigation.ToSize
                             : " From " + p.CompanySizeCodeNavigation.FromSize + " To " + p.CompanySizeCodeNavigation.ToSize,
                 TillNow = p.TillNow,
@@ -118,13 +118,13 @@ namespace BLL.Recruitment.AppServices
                 RecruitEmployeeEducationCode = p.RecruitEmployeeEducationCode,
                 RecruitEmployeeCode = p.RecruitEmployeeCode,
                 FacultyName = p.FacultyName,
-                EducationStatusName = HeaderDataProperties.CurrentLanguage == (int)HeaderDataProperties.Languages.Arabic
+                EducationStatusName = HeaderDataProperties.CurrentLanguage == Languages.Arabic
                                     ? p.EducationStatusNavigation.Arabic_Name
                                     : p.EducationStatusNavigation.Name,
-                CountryName = HeaderDataProperties.CurrentLanguage == (int)HeaderDataProperties.Languages.Arabic
+                CountryName = HeaderDataProperties.CurrentLanguage == Languages.Arabic
                                     ? p.CountryNavigation.Arabic_Name
                                     : p.CountryNavigation.Name,
-                GradeName = HeaderDataProperties.CurrentLanguage == (int)HeaderDataProperties.Languages.Arabic
+                GradeName = HeaderDataProperties.CurrentLanguage == Languages.Arabic
                                     ? p.GradeNavigation.Arabic_Name
                                     : p.GradeNavigation.Name,
 
@@ -151,7 +151,7 @@ namespace BLL.Recruitment.AppServices
                 RecruitEmployeeSkillCode = p.RecruitEmployeeSkillCode,
                 RecruitEmployeeCode = p.RecruitEmployeeCode,
                 SkillLevelCode = p.SkillLevelCode,
-                SkillLevelName = HeaderDataProperties.CurrentLanguage == (int)HeaderDataProperties.Languages.Arabic
+                SkillLevelName = HeaderDataProperties.CurrentLanguage == Languages.Arabic
                                     ? p.Rec_SkillLevel.Arabic_Name
                                     : p.Rec_SkillLevel.Name,
                 SkillName = p.SkillName
@@ -232,7 +232,7 @@ namespace BLL.Recruitment.AppServices
             var foreignerUser = unitOfWork.ForeignerUsersRepository.GetForeignerById(foreignerUserCode) ?? throw new CustomException(RecruitmentCommonRes.MsgInvalidUserNameOrEmail);
             foreignerUser.Password = model.PasswordPlain;
             var emailSend = false;
-            var connectionName = ConnectionManager.BranchConnectionString;
+            var connectionString = ConnectionManager.BranchConnectionString;
             var emailTemplateResetPassword = unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate(342, default, default);
 
             var mailsForeignerUser = GetToMailingForeignerUser(new List<int> { foreignerUserCode });
@@ -240,7 +240,7 @@ namespace BLL.Recruitment.AppServices
             if (mailsForeignerUser != null && mailsForeignerUser.Count > 0)
             {
                 var emailBody = GetEmailBodyFields(foreignerUser, emailTemplateResetPassword);
-                emailSend = connectionName.SendMailWithEmbeddedImages(mailsForeignerUser, null, null, null, emailTemplateResetPassword.Subject, emailBody, AppConfiguration.EmailFilesFolder);
+                emailSend = connectionString.SendMailWithEmbeddedImages(mailsForeignerUser, null, null, null, emailTemplateResetPassword.Subject, emailBody, AppConfiguration.EmailFilesFolder);
             }
 
             if (emailSend)

@@ -116,14 +116,14 @@ namespace BLL.Recruitment.AppServices
                                                  p.RecruitJobNavigation.UserCodeResponsibleEvaluation == search.StrUserCode);
 
 
-            var froined = lstEntities.Select(p => new RecruitJobCandidatesDto
+            var candidates = lstEntities.Select(p => new RecruitJobCandidatesDto
             {
                 ApplyForJobCode = p.ApplyForJobCode,
                 RecruitJobCode = p.RecruitJobCode,
                 ForeignerUserCode = p.ForeignerUserCode,
                 SubmissionDate = p.SubmissionDate,
                 CandidateTotalGrade = p.TotalGrade ?? 0,
-                EvaluationStatus = p.EvaluationStatus ?? 0,
+                EvaluationStatus = p.EvaluationStatus ?? (byte)EvaluationStatus.NotEvaluated,
                 CountryName = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? 
                 p.ForeignerUserNavigation.RecruitEmployees.Where(x => x.ForeignerUserCode == p.ForeignerUserCode).FirstOrDefault().CountryNavigation.Arabic_Name : 
                 p.ForeignerUserNavigation.RecruitEmployees.Where(x => x.ForeignerUserCode == p.ForeignerUserCode).FirstOrDefault().CountryNavigation.Name,
@@ -136,14 +136,14 @@ namespace BLL.Recruitment.AppServices
                 CandidateNmae = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? 
                 p.ForeignerUserNavigation.Arabic_Name : 
                 p.ForeignerUserNavigation.Name,
-                GenderCode =(int)p.RecruitJobNavigation.GenderCode.GetValueOrDefault(),
+                GenderCode = p.RecruitJobNavigation.GenderCode.GetValueOrDefault(),
                 KillerQuestion = p.killerQuestion,
                 JobHaveQuestion=p.HaveQuestion,
                 IsInternal= p.IsInternal,
                 SendEmailEvalStatus=p.SendEmailEvalStatus
             });
 
-            var result = froined.ToPagingResult(search.PagingRequest);
+            var result = candidates.ToPagingResult(search.PagingRequest);
 
             if (result.Items == null || !result.Items.Any())
             {
@@ -260,28 +260,28 @@ namespace BLL.Recruitment.AppServices
             OperationResult = _unitOfWork.Commit();
         }
 
-        private void CheckAndSendEmails(ApplyForJobDto lstRecruitJobCandidates)
+        private void CheckAndSendEmails(ApplyForJobDto applyForJob)
         {
             var connectionString = ApplicationContext.ConnectionManager.BranchConnectionString;
 
-            var emailTemplateCode = lstRecruitJobCandidates.EvaluationStatus == (byte)EvaluationStatus.Accept
+            var emailTemplateCode = applyForJob.EvaluationStatus == (byte)EvaluationStatus.Accept
                 ? EmailTemplateCodes.CandidateEvaluationAccepted
                 : EmailTemplateCodes.CandidateEvaluationRejected;
 
-            var recruitJobCode = lstRecruitJobCandidates.RecruitJobCode;
+            var recruitJobCode = applyForJob.RecruitJobCode;
 
             var recruitJobStages = _unitOfWork.RecruitJobStagesRepository.GetRecruitJobStagesByJobCode(recruitJobCode);
             var initialRecruitJobStage = recruitJobStages.Where(x => x.StepNumber == 1).FirstOrDefault();
             var perInterviewStage = initialRecruitJobStage == null ? null :
                 _unitOfWork.PersonalInterviewStagesRepository.GetById(initialRecruitJobStage.PersonalInterviewStageCode);
-            var emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCode, generalTypeCode: lstRecruitJobCandidates.GeneralTypeCode);
+            var emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCode, generalTypeCode: applyForJob.GeneralTypeCode);
 
             var fileUrl = Path.Combine(ApplicationContext.AppConfiguration.EmailFilesRecruitmentEvaluationFolder,
-                lstRecruitJobCandidates.ApplyForJobCode.GetValueOrDefault().ToString(ApplicationContext.AppConfiguration.StringRecruitFileFormatCode));
+                applyForJob.ApplyForJobCode.GetValueOrDefault().ToString(ApplicationContext.AppConfiguration.StringRecruitFileFormatCode));
 
             //Send Email to Candidate
-            var emailBody = GetEmailBodyFields(lstRecruitJobCandidates.ForeignerUserCode , emailTemplate.Body);
-            var toMailingList = GetToMailingList(new List<int> { lstRecruitJobCandidates.ForeignerUserCode });
+            var emailBody = GetEmailBodyFields(applyForJob.ForeignerUserCode , emailTemplate.Body);
+            var toMailingList = GetToMailingList(new List<int> { applyForJob.ForeignerUserCode });
             if (toMailingList != null && toMailingList.Any())
             {
                 connectionString.SendMailWithEmbeddedImages(toMailingList, null, null, null, emailTemplate.Subject, emailBody, fileUrl);
@@ -291,9 +291,8 @@ namespace BLL.Recruitment.AppServices
                 !string.IsNullOrEmpty(initialRecruitJobStage?.UserCodeResponsibleInterview) && !perInterviewStage.NeedInvatition)
             {
                 var recruitModel = _unitOfWork.RecruitJobRepository.GetById(recruitJobCode);
-                var recruitDto = _mapper.Map<RecruitJobDto>(recruitModel);
                 var emailTemplateUserCandidateRecruitmentCode = EmailTemplateCodes.UserCandidateRecruitment;
-                var interviewStageTemplate = GetEmailTemplateForInterviewStage(recruitModel, lstRecruitJobCandidates.ForeignerUserCode, emailTemplateUserCandidateRecruitmentCode, perInterviewStage, recruitJobStages.Count);
+                var interviewStageTemplate = GetEmailTemplateForInterviewStage(recruitModel, applyForJob.ForeignerUserCode, emailTemplateUserCandidateRecruitmentCode, perInterviewStage, recruitJobStages.Count);
 
                 var lstUsers = initialRecruitJobStage.UserCodeResponsibleInterview.Split(',')
                    .Select(int.Parse).ToList();
@@ -302,25 +301,25 @@ namespace BLL.Recruitment.AppServices
                 if (toUserMailingList != null && toUserMailingList.Any())
                 {
                     connectionString.SendMailWithEmbeddedImages(toUserMailingList, null, null, null, interviewStageTemplate.Subject, interviewStageTemplate.Body, fileUrl);
-                    var url = lstRecruitJobCandidates.NotificationUrl + "?SrchApplyForJobCode=" +
-                              EncryptUrl(lstRecruitJobCandidates.ApplyForJobCode.GetValueOrDefault().ToString()) + "&SrchInterviewStageCode=" +
+                    var url = applyForJob.NotificationUrl + "?SrchApplyForJobCode=" +
+                              EncryptUrl(applyForJob.ApplyForJobCode.GetValueOrDefault().ToString()) + "&SrchInterviewStageCode=" +
                               EncryptUrl(perInterviewStage.PersonalInterviewStageCode.ToString());
-                    SendNotificationToUsers(url, LogData.UserCode, lstRecruitJobCandidates.ApplyForJobCode.GetValueOrDefault(), perInterviewStage.PersonalInterviewStageCode, interviewStageTemplate, lstUsers);
+                    SendNotificationToUsers(url, LogData.UserCode, applyForJob.ApplyForJobCode.GetValueOrDefault(), perInterviewStage.PersonalInterviewStageCode, interviewStageTemplate, lstUsers);
                 }
             }
         }
 
-        private EmailTemplate GetEmailTemplateForInterviewStage(RecruitJob recruitModel, int foreignerUserCode, EmailTemplateCodes emailTemplateCodes, PersonalInterviewStages personalInterviewStage, int recruitJobStageCount)
+        private EmailTemplate GetEmailTemplateForInterviewStage(RecruitJob recruitModel, int foreignerUserCode, EmailTemplateCodes emailTemplateCode, PersonalInterviewStages personalInterviewStage, int recruitJobStageCount)
         {
 
-            var emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCodes);
+            var emailTemplate = _unitOfWork.EmailTemplateLevelRepository.GetEmailTemplate((int)emailTemplateCode);
             var position = _unitOfWork.PositionRepository.GetById(recruitModel.PositionCode);
-            var employee = _unitOfWork.ForeignerUsersRepository.GetForeignerById(foreignerUserCode);
+            var foreignerUser = _unitOfWork.ForeignerUsersRepository.GetForeignerById(foreignerUserCode);
 
             var emailTemplateFields = new InterviewStageFields
             {
-              CandidateName = employee.Name,
-              CandidateNameAr = employee.Arabic_Name,
+              CandidateName = foreignerUser.Name,
+              CandidateNameAr = foreignerUser.Arabic_Name,
               RecruitmentJobNameEn = position.Name,
               RecruitmentJobNameAr = position.Arabic_Name,
               StageNameAr = personalInterviewStage.Arabic_Name,
@@ -349,12 +348,12 @@ namespace BLL.Recruitment.AppServices
 
         private string GetEmailBodyFields(int foreignerUserCode, string body)
         {
-            var employee = _unitOfWork.ForeignerUsersRepository.GetForeignerById(foreignerUserCode);
+            var foreignerUser = _unitOfWork.ForeignerUsersRepository.GetForeignerById(foreignerUserCode);
 
             var emailTemplateFields = new RecruitmentEvaluationFields
             {
-              CandidateName = employee.Name,
-              CandidateNameAr = employee.Arabic_Name
+              CandidateName = foreignerUser.Name,
+              CandidateNameAr = foreignerUser.Arabic_Name
             };
 
             body = body.RazorParse(emailTemplateFields);
@@ -362,9 +361,9 @@ namespace BLL.Recruitment.AppServices
             return body;
         }
 
-        public List<ApplyForJobDto> GetApplyForJobLstByIdZ(List<int?> idz)
+        public List<ApplyForJobDto> GetApplyForJobListByCodes(List<int?> applyForJobCodes)
         {
-            var applyForJobLst = _unitOfWork.ApplyForJobsRepository.GetAll().Where(p => idz.Contains(p.ApplyForJobCode)).ToList();
+            var applyForJobLst = _unitOfWork.ApplyForJobsRepository.GetAll().Where(p => applyForJobCodes.Contains(p.ApplyForJobCode)).ToList();
             return _mapper.Map<List<ApplyForJob>, List<ApplyForJobDto>>(applyForJobLst);
         }
 
@@ -379,7 +378,7 @@ namespace BLL.Recruitment.AppServices
                 QuestionDescription = HeaderDataProperties.CurrentLanguage == Languages.Arabic ? p.QuestionTemplateNavigation.QuestionDescription_Arabic :
                 p.QuestionTemplateNavigation.QuestionDescription,
                 QuestionDescription_Arabic = p.QuestionTemplateNavigation.QuestionDescription_Arabic,
-                QuestionKind = (int)p.QuestionTemplateNavigation.QuestionKind,
+                QuestionKind = p.QuestionTemplateNavigation.QuestionKind,
                 QuestionGrade = p.QuestionGrade,
                 QuestionTypeCode = p.QuestionTemplateNavigation.QuestionTypeCode,
                 IsMandatoryQuestion = p.IsMandatoryQuestion,

@@ -56,8 +56,8 @@ namespace BLL.Recruitment.AppServices
 
         public int AddRange(List<RecruitJobQuestionDto> lstRecruitJobQuestion)
         {
-            List<RecruitJobQuestion> ls = _mapper.Map<List<RecruitJobQuestion>>(lstRecruitJobQuestion);
-            _unitOfWork.RecruitJobQuestionRepository.AddRange(ls);
+            List<RecruitJobQuestion> recruitJobQuestions = _mapper.Map<List<RecruitJobQuestion>>(lstRecruitJobQuestion);
+            _unitOfWork.RecruitJobQuestionRepository.AddRange(recruitJobQuestions);
             return _unitOfWork.Commit();
         }
 
@@ -223,12 +223,12 @@ namespace BLL.Recruitment.AppServices
                                     result.QuestionTemplateNavigation.QuestionTypeNavigation.Arabic_Name :
                                     result.QuestionTemplateNavigation.QuestionTypeNavigation.Name,
             };
-            GetQuestionTemplate(result, model);
+            FillQuestionTemplate(result, model);
 
             return model ?? throw new CustomException(RecruitmentCommonRes.NotExistdata);
         }
 
-        private void GetQuestionTemplate(RecruitJobQuestion entity, RecruitJobQuestionDto dto)
+        private void FillQuestionTemplate(RecruitJobQuestion entity, RecruitJobQuestionDto dto)
         {
             dto.QuestionTemplate = new QuestionTemplateDto
             {
@@ -302,9 +302,9 @@ namespace BLL.Recruitment.AppServices
         {
             _unitOfWork.LogData = LogData;
 
-            var recPriviledge = _mapper.Map<RecruitJobQuestionDto, RecruitJobQuestion>(model);
-            recPriviledge.RecruitJobQuestionCode = id;
-            _unitOfWork.RecruitJobQuestionRepository.UpdateQuestionAnswer(recPriviledge);
+            var recruitJobQuestion = _mapper.Map<RecruitJobQuestionDto, RecruitJobQuestion>(model);
+            recruitJobQuestion.RecruitJobQuestionCode = id;
+            _unitOfWork.RecruitJobQuestionRepository.UpdateQuestionAnswer(recruitJobQuestion);
             return _unitOfWork.Commit();
         }
     }

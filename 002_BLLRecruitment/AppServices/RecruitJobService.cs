@@ -391,9 +391,9 @@ namespace BLL.Recruitment.AppServices
 
         public ApplyForJobDto GetApplyForJobById(int applyJobCode)
         {
-            var applyForJie = _unitOfWork.ApplyForJobsRepository.GetById(applyJobCode)
+            var applyForJob = _unitOfWork.ApplyForJobsRepository.GetById(applyJobCode)
                           ?? throw new CustomException(RecruitmentCommonRes.NotExistdata);
-            return _mapper.Map<ApplyForJobDto>(applyForJie);
+            return _mapper.Map<ApplyForJobDto>(applyForJob);
         }
 
         public List<string> GetRecruitJobPositionCodeList(int recruitJobCode)

@@ -68,9 +68,9 @@ namespace BLL.Recruitment.AppServices
 
         public int UpdateForeignerJobStages(List<ForeignerJobStagesDto> lstInterviewStages, int actionBy, System.DateTime actionDate)
         {
-            var filteredList = _mapper.Map<ForeignerJobStage>(lstInterviewStages.Where(x => !x.CantChange).FirstOrDefault());
+            var currentInterviewStage = _mapper.Map<ForeignerJobStage>(lstInterviewStages.Where(x => !x.CantChange).FirstOrDefault());
             var mappedInterviewStages = _mapper.Map<List<ForeignerJobStage>>(lstInterviewStages);
-            _unitOfWork.RecruitJobStagesRepository.UpdateForeignerJobStages(mappedInterviewStages, filteredList, actionDate, DALTATO.DateUtilities.DateTimeUtilities.ConvertDateToHijri(actionDate, 0) , actionBy);
+            _unitOfWork.RecruitJobStagesRepository.UpdateForeignerJobStages(mappedInterviewStages, currentInterviewStage, actionDate, DALTATO.DateUtilities.DateTimeUtilities.ConvertDateToHijri(actionDate, 0) , actionBy);
 
             return _unitOfWork.Commit();
 
@@ -91,9 +91,9 @@ namespace BLL.Recruitment.AppServices
 
         public List<ForeignerUserListDto> GetForeignerUserByRecruitJobCode(int? recruitJobCode)
         {
-            var forgienUsersCodes = _unitOfWork.ApplyForJobsRepository.GetForeignerUserForRecruitJobStage(recruitJobCode);
+            var foreignerUserCodes = _unitOfWork.ApplyForJobsRepository.GetForeignerUserForRecruitJobStage(recruitJobCode);
 
-            var users = _unitOfWork.ForeignerUsersRepository.GetByForeignerUserCodeList(forgienUsersCodes);
+            var users = _unitOfWork.ForeignerUsersRepository.GetByForeignerUserCodeList(foreignerUserCodes);
 
             return _mapper.Map<List<ForeignerUserListDto>>(users);
         }

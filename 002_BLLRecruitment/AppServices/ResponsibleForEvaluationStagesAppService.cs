@@ -29,10 +29,10 @@ namespace BLL.Recruitment.AppServices
         }
         public PagingResult<ResponsibleForEvaluationStagesDto> GetAll(SecurityUserSearchDto securityUserSearchDto)
         {
-            List<int> empByDivition = new List<int>();
+            List<int> divisionEmployeeCodes = new List<int>();
             if (!string.IsNullOrEmpty(securityUserSearchDto.SrchDivitionCode))
             {
-                empByDivition = _unitOfWork.CommonRepo.GetEmployees().
+                divisionEmployeeCodes = _unitOfWork.CommonRepo.GetEmployees().
                     Where(e => e.DivisionCode == securityUserSearchDto.SrchDivitionCode).
                     Select(e => e.EmployeeCode).ToList();
             }
@@ -43,7 +43,7 @@ namespace BLL.Recruitment.AppServices
                 .WhereIf(securityUserSearchDto.IsQuickSearch == false && securityUserSearchDto.SrchRecruitResponsibleInterview == 1, p => p.RecruitResponsibleInterview == true)
                 .WhereIf(securityUserSearchDto.IsQuickSearch == false && securityUserSearchDto.SrchRecruitResponsibleInterview == 2, p => p.RecruitResponsibleInterview == false)
                 .WhereIf(securityUserSearchDto.IsQuickSearch == false && !string.IsNullOrEmpty(securityUserSearchDto.SrchUserName), p => p.Name.Contains(securityUserSearchDto.SrchUserName) || p.Arabic_Name.Contains(securityUserSearchDto.SrchUserName))
-                .WhereIf(securityUserSearchDto.IsQuickSearch == false && !string.IsNullOrEmpty(securityUserSearchDto.SrchDivitionCode), p => empByDivition.Contains(p.EmployeeCode.Value))
+                .WhereIf(securityUserSearchDto.IsQuickSearch == false && !string.IsNullOrEmpty(securityUserSearchDto.SrchDivitionCode), p => divisionEmployeeCodes.Contains(p.EmployeeCode.Value))
                 .WhereIf(securityUserSearchDto.IsQuickSearch == false && securityUserSearchDto.SrchUserTypeCode != null, p => p.UserTypeCode == securityUserSearchDto.SrchUserTypeCode)
                 .WhereIf(securityUserSearchDto.IsQuickSearch == false && securityUserSearchDto.SrchIsActive != null, p => p.IsActive == (securityUserSearchDto.SrchIsActive == 0 ? false : true))
 

@@ -25,10 +25,10 @@ namespace BLL.Recruitment.AppServices
 
         public TermAndConditionDto GetTermAndCondition()
         {
-            var TermAndCondition = _unitOfWork.TermAndConditionRepository.GetRecruitmentTermAndCondition();
-            if (TermAndCondition != null)
+            var termAndCondition = _unitOfWork.TermAndConditionRepository.GetRecruitmentTermAndCondition();
+            if (termAndCondition != null)
             {
-                return _mapper.Map<TermAndConditionDto>(TermAndCondition);
+                return _mapper.Map<TermAndConditionDto>(termAndCondition);
             }
 
             return new TermAndConditionDto();

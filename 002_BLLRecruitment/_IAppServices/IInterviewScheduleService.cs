@@ -7,7 +7,7 @@ namespace BLL.Recruitment._IAppServices
     public interface IInterviewScheduleService : ILogData
     {
         PagingResult<CandidateApplyingStagesDto> GetCandidatesForInterviewSchedule(CandidateApplyingStagesSearch search);
-        void SaveInterviewSchedule(List<InterviewScheduleDto> valus);
+        void SaveInterviewSchedule(List<InterviewScheduleDto> interviewSchedules);
         InterviewScheduleViewDataDto GetInterviewSchedule(int jobApplyingStageCode);
     }
 }

@@ -17,9 +17,5 @@ namespace SharedKernel.Recruitment
             get { return currentLanguage.Value == 0 ? Languages.English : currentLanguage.Value; }
             set { currentLanguage.Value = value; }
         }
-
-        public class Languages : SharedKernel.Recruitment.Languages
-        {
-        }
     }
 }
