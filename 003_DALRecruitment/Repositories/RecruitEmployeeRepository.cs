@@ -39,7 +39,7 @@ namespace DAL.Recruitment.Repositories
         public RecruitEmployee GetCandidateDetials(int id)
 
         {
-            var lst = _context.RecruitEmployees.Include(p => p.ForeignerUserNavigation)
+            return _context.RecruitEmployees.Include(p => p.ForeignerUserNavigation)
                                                .Include(p => p.CountryNavigation)
                                                .Include(p => p.CityNavigation)
                                                .Include(p => p.NationalityNavigation)
@@ -47,7 +47,6 @@ namespace DAL.Recruitment.Repositories
                                                .Include(p => p.MaritalStatuNavigation)
                                                .Include(p => p.MilitaryNavigation)
                                                .Where(p => p.ForeignerUserCode == id).FirstOrDefault();
-            return lst;
         }
 
         public RecruitEmployee GetById(int recruitEmployeeCode)
